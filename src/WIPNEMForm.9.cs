@@ -1,0 +1,743 @@
+using System;
+using System.Management;
+using Microsoft.Win32;
+ 
+namespace WIPNEM
+{
+  public partial class WIPNEMForm : System.Windows.Forms.Form
+  {
+    // General purpose WIPNEM logging routine for SOU_E RPA SO structure.
+
+    public void WIPNEMSaveLogMessageSOU_E()
+    {
+      // This version is for storage structure SOU_E.
+
+      bool bScanCheck = false;
+      bool bConversationMatch = false;
+
+      uint   uIP_ClassB       = 0; 
+      uint   uIA              = 0;
+      uint   uURLTI           = 0;
+
+      string sDA  = "";
+      string s    = "";
+      string sIP_PacketType = "";
+
+      // Resolve this network username list if it hasn't been done already.
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      // The per-network counts are shared across calls and must be zeroed first, or counts from an
+      // earlier report would add to this one and raise false scan flags.
+      for (uIA = 0; uIA < 65536; uIA++) gauIP_ClassBCountList[uIA] = 0;
+
+      // Check for a possible network scan.
+
+      bScanCheck = false;
+
+      for (uIA = 0; uIA < guE_CT; uIA++)
+      {
+        uIP_ClassB = gauE_ConversationList[giIndexSIPA, uIA];
+        // Packs the first two octets of a big-endian IPv4 address into a 16-bit index, so
+        // 10.20.x.x gives (10 << 8) + 20 = 2580. The index is always below 65536, which is why the
+        // count list has exactly 65536 slots.
+        uIP_ClassB = ((uIP_ClassB >> 24) << 8) + ((uIP_ClassB >> 16) & 0x000000ff);
+        gauIP_ClassBCountList[uIP_ClassB]++;
+        // A scan is flagged as soon as any single first-two-octet network accounts for a third of
+        // the conversation slots. With E_CT 128 the threshold is 42. With E_CT below 3 the
+        // threshold is 0, so the first entry always sets the flag.
+        if (gauIP_ClassBCountList[uIP_ClassB] >= (guE_CT/3))
+        {
+          bScanCheck = true;
+          break;
+        }
+      }
+
+      gswLogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswLogFile.WriteLine(" ");
+
+      if (bScanCheck == true)
+      {
+        gswLogFile.WriteLine(gsLocalHostName    + ": " +
+                             gsSourceIPA        + " (" + gsSourceHostName + ") " +
+                             "appears to be scanning " + gsMessageBodyNetwork + " network " +
+                             "(" + gsMessageBodyNetworkName + ").");
+      }
+      else
+      {
+        gswLogFile.WriteLine(gsLocalHostName  + ": " +
+                             gsSourceIPA      + " (" + gsSourceHostName + ") " +
+                             "appears to be engaging in excessive usage on " +
+                             gsMessageBodyNetwork + " network.");
+      }
+
+      gswLogFile.WriteLine(" ");
+
+      gswLogFile.WriteLine("Recent user account list:");
+
+      gswLogFile.WriteLine(" ");
+      gswLogFile.WriteLine("   " + gsUsernameList);
+
+      gswLogFile.WriteLine("Recent conversation list follows:");
+
+      gswLogFile.WriteLine(" ");
+ 
+      // The listing starts at slot 1 because slot 0 holds the aggregate byte totals, which are
+      // reported separately after the loop. The scan check above does include slot 0.
+      for (uIA = 1; uIA < guE_CT; uIA++)
+      {
+        uIP_ClassB = gauE_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uIP_ClassB >> 24, (uIP_ClassB >> 16) & 0x000000FF, (uIP_ClassB >> 8) & 0x000000FF, uIP_ClassB & 0x000000FF);
+
+        s  = gasE_HostNameList[giIndexSIPA, uIA];
+
+        // Any type code that is neither the ICMP code nor the TCP code is labelled UDP.
+        if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
+          sIP_PacketType = "ICMP"; 
+        else if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciTCP_PacketType)
+          sIP_PacketType = "TCP"; 
+        else                         
+          sIP_PacketType = "UDP"; 
+
+        // Don't save the IA conversation entry if at least one
+        // of the URL patterns in the URL Ignore List matches
+        // the destination host name.
+
+        bConversationMatch = false;
+
+        if (giURLTI_ListCount > 0)
+        {
+          for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
+          {
+            // A pattern found at position 0 does not count as a match, because the test is "> 0".
+            // Only a pattern that appears after the first character of the host name suppresses
+            // the entry. If a list entry is null, IndexOf throws.
+            if (s.IndexOf(gasURLTI_List[uURLTI]) > 0)
+            {
+              bConversationMatch = true;
+              break;
+            }
+          }
+        }
+
+        if (bConversationMatch == false)
+        {
+          gswLogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "DIPA " + sDA + " (" + s + ") ");
+          // The upper 16 bits of the service-port word hold the source port and the lower 16 bits
+          // hold the destination port. A value of 0x00500BB8 gives SP 80 and DP 3000.
+          gswLogFile.WriteLine("       " + sIP_PacketType + 
+                               " SP " +  (gauE_ServicePortsList[giIndexSIPA, uIA] >> 16) + 
+                               " DP " +  (gauE_ServicePortsList[giIndexSIPA, uIA] & 0x00ffff) + 
+                               " PR " +  gauE_PacketsReceivedList[giIndexSIPA, uIA] + 
+                               " PS " +  gauE_PacketsSentList[giIndexSIPA, uIA] + 
+                               " BR " +  gauE_BytesReceivedList[giIndexSIPA, uIA] + 
+                               " BS " +  gauE_BytesSentList[giIndexSIPA, uIA] +
+                               " ERDTR " +  Convert.ToInt32((gauE_BytesReceivedList[giIndexSIPA, uIA]*8)/(gtsDelta.TotalSeconds*1000)) + 
+                               " kb/s ESDTR " +  Convert.ToInt32((gauE_BytesSentList[giIndexSIPA, uIA]*8)/(gtsDelta.TotalSeconds*1000))  + "kb/s"
+                              );
+
+          gswLogFile.WriteLine(" ");
+        }
+      }
+
+      // Slot 0 of the byte lists is used as this source's aggregate, so the aggregate rates use
+      // the same kb/s formula as each entry.
+      gswLogFile.WriteLine("Estimated aggregate receive data transfer rate is " + Convert.ToInt32((gauE_BytesReceivedList[giIndexSIPA, 0]*8)/(gtsDelta.TotalSeconds*1000)) + "kb/s");
+      gswLogFile.WriteLine("Estimated aggregate send data transfer rate is "    + Convert.ToInt32((gauE_BytesSentList[giIndexSIPA, 0]*8)/(gtsDelta.TotalSeconds*1000))     + "kb/s");
+
+      gswLogFile.WriteLine(" ");
+    }
+
+    // General purpose WIPNEM logging routine for SOU_I RPA SO structure.
+
+    public void WIPNEMSaveLogMessageSOU_I()
+    {
+      // This version is for storage structure SOU_I.
+
+      bool bScanCheck = false;
+      bool bConversationMatch = false;
+
+      uint   uIP_ClassB       = 0; 
+      uint   uIA              = 0;
+      uint   uURLTI           = 0;
+
+      string sDA  = "";
+      string s    = "";
+      string sIP_PacketType = "";
+
+      // Resolve this network username list if it hasn't been done already.
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      // These counts are shared with the SOU_E routine and must be cleared before each use.
+      for (uIA = 0; uIA < 65536; uIA++) gauIP_ClassBCountList[uIA] = 0;
+
+      // Check for a possible network scan.
+
+      bScanCheck = false;
+
+      for (uIA = 0; uIA < guI_CT; uIA++)
+      {
+        uIP_ClassB = gauI_ConversationList[giIndexSIPA, uIA];
+        // This uses the same two-octet packing and one-third threshold as the SOU_E version, here
+        // driven by guI_CT.
+        uIP_ClassB = ((uIP_ClassB >> 24) << 8) + ((uIP_ClassB >> 16) & 0x000000ff);
+        gauIP_ClassBCountList[uIP_ClassB]++;
+        if (gauIP_ClassBCountList[uIP_ClassB] >= (guI_CT/3))
+        {
+          bScanCheck = true;
+        break;
+        }
+      }
+
+      gswLogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswLogFile.WriteLine(" ");
+
+      if (bScanCheck == true)
+      {
+        gswLogFile.WriteLine(gsLocalHostName    + ": " +
+                             gsSourceIPA        + " (" + gsSourceHostName + ") " +
+                             "appears to be scanning " + gsMessageBodyNetwork + " network " +
+                             "(" + gsMessageBodyNetworkName + ").");
+      }
+      else
+      {
+        gswLogFile.WriteLine(gsLocalHostName  + ": " +
+                             gsSourceIPA      + " (" + gsSourceHostName + ") " +
+                             "appears to be engaging in excessive usage on " +
+                             gsMessageBodyNetwork + " network.");
+      }
+
+      gswLogFile.WriteLine(" ");
+
+      gswLogFile.WriteLine("Recent user account list:");
+
+      gswLogFile.WriteLine(" ");
+      gswLogFile.WriteLine("   " + gsUsernameList);
+
+      gswLogFile.WriteLine("Recent conversation list follows:");
+
+      gswLogFile.WriteLine(" ");
+ 
+      // Slot 0 is left out because it carries the aggregate byte totals reported below.
+      for (uIA = 1; uIA < guI_CT; uIA++)
+      {
+        uIP_ClassB = gauI_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uIP_ClassB >> 24, (uIP_ClassB >> 16) & 0x000000FF, (uIP_ClassB >> 8) & 0x000000FF, uIP_ClassB & 0x000000FF);
+
+        s  = gasI_HostNameList[giIndexSIPA, uIA];
+
+        if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
+          sIP_PacketType = "ICMP"; 
+        else if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciTCP_PacketType)
+          sIP_PacketType = "TCP"; 
+        else                         
+          sIP_PacketType = "UDP"; 
+
+        // Don't save the IA conversation entry if at least one
+        // of the URL patterns in the URL Ignore List matches
+        // the destination host name.
+
+        bConversationMatch = false;
+
+        if (giURLTI_ListCount > 0)
+        {
+          for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
+          {
+            // As in the SOU_E routine, a pattern matching only at the start of the host name does
+            // not suppress the entry.
+            if (s.IndexOf(gasURLTI_List[uURLTI]) > 0)
+            {
+              bConversationMatch = true;
+              break;
+            }
+          }
+        }
+
+        if (bConversationMatch == false)
+        {
+          gswLogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "DIPA " + sDA + " (" + s + ") ");
+          gswLogFile.WriteLine("       " + sIP_PacketType + 
+                               " SP " +  (gauI_ServicePortsList[giIndexSIPA, uIA] >> 16) + 
+                               " DP " +  (gauI_ServicePortsList[giIndexSIPA, uIA] & 0x00ffff) + 
+                               " PR " +  gauI_PacketsReceivedList[giIndexSIPA, uIA] + 
+                               " PS " +  gauI_PacketsSentList[giIndexSIPA, uIA] + 
+                               " BR " +  gauI_BytesReceivedList[giIndexSIPA, uIA] + 
+                               " BS " +  gauI_BytesSentList[giIndexSIPA, uIA] +
+                               " ERDTR " +  Convert.ToInt32((gauI_BytesReceivedList[giIndexSIPA, uIA]*8)/(gtsDelta.TotalSeconds*1000)) + 
+                               " kb/s ESDTR " +  Convert.ToInt32((gauI_BytesSentList[giIndexSIPA, uIA]*8)/(gtsDelta.TotalSeconds*1000))  + "kb/s"
+                              );
+
+          gswLogFile.WriteLine(" ");
+        }
+      }
+
+      gswLogFile.WriteLine("Estimated aggregate receive data transfer rate is " + Convert.ToInt32((gauI_BytesReceivedList[giIndexSIPA, 0]*8)/(gtsDelta.TotalSeconds*1000)) + "kb/s");
+      gswLogFile.WriteLine("Estimated aggregate send data transfer rate is "    + Convert.ToInt32((gauI_BytesSentList[giIndexSIPA, 0]*8)/(gtsDelta.TotalSeconds*1000))     + "kb/s");
+
+      gswLogFile.WriteLine(" ");
+    }
+
+    public void WIPNEMSaveLogMessageTCPSPOI()
+    {
+      gswTCPSPOI_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswTCPSPOI_LogFile.WriteLine(" ");
+
+      gswTCPSPOI_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "encountered a TCP service port of interest (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork + 
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswTCPSPOI_LogFile.WriteLine(" ");
+
+      gswTCPSPOI_LogFile.WriteLine("Recent conversation list follows:");
+      gswTCPSPOI_LogFile.WriteLine(" ");
+      gswTCPSPOI_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                 "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") ");
+      gswTCPSPOI_LogFile.WriteLine("       " + gsIP_PacketType +
+                                 " SP " + guSourcePort + " DP " + guDestinationPort +
+                                 " PL " + giPacketLength + gsMessageBodyTrailer);
+
+      gswTCPSPOI_LogFile.WriteLine(" ");
+
+      // The captured packet text is written only when the TCP port-of-interest option is enabled,
+      // and that option is set from cb_TCPSPOI when settings are saved.
+      if (gbTCPSPOI_IPIL == true)
+      {
+        gswTCPSPOI_LogFile.WriteLine("Portion of matching data stream follows:");
+        gswTCPSPOI_LogFile.WriteLine(" ");
+        gswTCPSPOI_LogFile.WriteLine(gsPacketBuffer);
+        gswTCPSPOI_LogFile.WriteLine(" ");
+      }
+    }
+
+    public void WIPNEMSaveLogMessageUDPSPOI()
+    {
+      gswUDPSPOI_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswUDPSPOI_LogFile.WriteLine(" ");
+
+      gswUDPSPOI_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "encountered a UDP service port of interest (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork + 
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswUDPSPOI_LogFile.WriteLine(" ");
+
+      gswUDPSPOI_LogFile.WriteLine("Recent conversation list follows:");
+      gswUDPSPOI_LogFile.WriteLine(" ");
+      gswUDPSPOI_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                 "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") ");
+      gswUDPSPOI_LogFile.WriteLine(" ");
+      gswUDPSPOI_LogFile.WriteLine("       " + gsIP_PacketType +
+                                 " SP " + guSourcePort + " DP " + guDestinationPort +
+                                 " PL " + giPacketLength + gsMessageBodyTrailer);
+
+      gswUDPSPOI_LogFile.WriteLine(" ");
+
+      // The packet text is added only when the UDP port-of-interest option is on.
+      if (gbUDPSPOI_IPIL == true)
+      {
+        gswUDPSPOI_LogFile.WriteLine("Portion of matching data stream follows:");
+        gswUDPSPOI_LogFile.WriteLine(" ");
+        gswUDPSPOI_LogFile.WriteLine(gsPacketBuffer);
+        gswUDPSPOI_LogFile.WriteLine(" ");
+      }
+    }
+
+    public void WIPNEMSaveLogMessageURLOI()
+    {
+      // Resolve this network username list if it hasn't been done already.
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      gswURLOI_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswURLOI_LogFile.WriteLine(" ");
+
+      gswURLOI_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "encountered an URL of interest (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork + 
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswURLOI_LogFile.WriteLine(" ");
+
+      gswURLOI_LogFile.WriteLine("Recent user account list:");
+
+      gswURLOI_LogFile.WriteLine(" ");
+      gswURLOI_LogFile.WriteLine("   " + gsUsernameList);
+      gswURLOI_LogFile.WriteLine(" ");
+
+      gswURLOI_LogFile.WriteLine("Recent conversation list follows:");
+      gswURLOI_LogFile.WriteLine(" ");
+      gswURLOI_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                 "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") ");
+      gswURLOI_LogFile.WriteLine("       " + gsIP_PacketType +
+                                 " SP " + guSourcePort + " DP " + guDestinationPort +
+                                 " PL " + giPacketLength + gsMessageBodyTrailer);
+
+      gswURLOI_LogFile.WriteLine(" ");
+
+      // The packet text is added only when the URL-of-interest option is on.
+      if (gbURLOI_IPIL == true)
+      {
+        gswURLOI_LogFile.WriteLine("Portion of matching data stream follows:");
+        gswURLOI_LogFile.WriteLine(" ");
+        gswURLOI_LogFile.WriteLine(gsPacketBuffer);
+        gswURLOI_LogFile.WriteLine(" ");
+      }
+    }
+
+    /// <summary>
+    /// Copies the UI state into both the in-memory globals and HKLM\SOFTWARE\WIPNEM\Parameters.
+    /// Each numeric box is replaced with its default when empty, before it is saved and parsed.
+    /// Writing under HKLM needs write access to that hive; otherwise the open calls return null or
+    /// throw.
+    /// </summary>
+    public void WIPNEMSaveRegistryVariables()
+    {
+      // Save all variables, even those in the registry that don't have
+      // a corresponding UI control.
+
+      if (cb_COI.Checked == true)
+      {
+        gbCOI_IPIL   = true;
+        gbCOI_IPIM   = true;
+        gsCOI_IPIL   = "Y";
+        gsCOI_IPIM   = "Y";
+      }
+      else
+      {
+        gbCOI_IPIL   = false;
+        gbCOI_IPIM   = false;
+        gsCOI_IPIL   = "N";
+        gsCOI_IPIM   = "N";
+      }
+
+      if (cb_FCRDOI.Checked == true)
+      {
+        gbFCRDOI_IPIL   = true;
+        gbFCRDOI_IPIM   = true;
+        gsFCRDOI_IPIL   = "Y";
+        gsFCRDOI_IPIM   = "Y";
+      }
+      else
+      {
+        gbFCRDOI_IPIL   = false;
+        gbFCRDOI_IPIM   = false;
+        gsFCRDOI_IPIL   = "N";
+        gsFCRDOI_IPIM   = "N";
+      }
+
+      if (cb_IPAOI.Checked == true)
+      {
+        gbIPAOI_IPIL   = true;
+        gbIPAOI_IPIM   = true;
+        gsIPAOI_IPIL   = "Y";
+        gsIPAOI_IPIM   = "Y";
+      }
+      else
+      {
+        gbIPAOI_IPIL   = false;
+        gbIPAOI_IPIM   = false;
+        gsIPAOI_IPIL   = "N";
+        gsIPAOI_IPIM   = "N";
+      }
+
+      if (cb_NOI.Checked == true)
+      {
+        gbNOI_IPIL   = true;
+        gbNOI_IPIM   = true;
+        gsNOI_IPIL   = "Y";
+        gsNOI_IPIM   = "Y";
+      }
+      else
+      {
+        gbNOI_IPIL   = false;
+        gbNOI_IPIM   = false;
+        gsNOI_IPIL   = "N";
+        gsNOI_IPIM   = "N";
+      }
+
+      if (cb_SKOI.Checked == true)
+      {
+        gbSKOI_IPIL   = true;
+        gbSKOI_IPIM   = true;
+        gsSKOI_IPIL   = "Y";
+        gsSKOI_IPIM   = "Y";
+      }
+      else
+      {
+        gbSKOI_IPIL   = false;
+        gbSKOI_IPIM   = false;
+        gsSKOI_IPIL   = "N";
+        gsSKOI_IPIM   = "N";
+      }
+
+      if (cb_TCPSPOI.Checked == true)
+      {
+        gbTCPSPOI_IPIL   = true;
+        gbTCPSPOI_IPIM   = true;
+        gsTCPSPOI_IPIL   = "Y";
+        gsTCPSPOI_IPIM   = "Y";
+      }
+      else
+      {
+        gbTCPSPOI_IPIL   = false;
+        gbTCPSPOI_IPIM   = false;
+        gsTCPSPOI_IPIL   = "N";
+        gsTCPSPOI_IPIM   = "N";
+      }
+
+      if (cb_UDPSPOI.Checked == true)
+      {
+        gbUDPSPOI_IPIL   = true;
+        gbUDPSPOI_IPIM   = true;
+        gsUDPSPOI_IPIL   = "Y";
+        gsUDPSPOI_IPIM   = "Y";
+      }
+      else
+      {
+        gbUDPSPOI_IPIL   = false;
+        gbUDPSPOI_IPIM   = false;
+        gsUDPSPOI_IPIL   = "N";
+        gsUDPSPOI_IPIM   = "N";
+      }
+
+      if (cb_URLOI.Checked == true)
+      {
+        gbURLOI_IPIL   = true;
+        gbURLOI_IPIM   = true;
+        gsURLOI_IPIL   = "Y";
+        gsURLOI_IPIM   = "Y";
+      }
+      else
+      {
+        gbURLOI_IPIL   = false;
+        gbURLOI_IPIM   = false;
+        gsURLOI_IPIL   = "N";
+        gsURLOI_IPIM   = "N";
+      }
+
+      RegistryKey rkRP     = null;
+
+      RegistryKey rkRPA    = null;
+
+      rkRP     = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\WIPNEM\\", true);
+
+      // When the WIPNEM key does not exist, it is created first and Parameters is created beneath
+      // it. If SOFTWARE cannot be opened for writing, rkRP is null and CreateSubKey throws.
+      if (rkRP == null)
+      {
+        rkRP = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\", true);
+        rkRP.CreateSubKey("WIPNEM");
+
+        rkRP.Close();
+
+        rkRP = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\WIPNEM", true);
+
+
+        if (rkRP != null)
+        {
+          rkRP.CreateSubKey("Parameters");
+
+          rkRP.Close();
+        }
+      }
+      else
+      {
+        // When WIPNEM exists but Parameters is missing, only Parameters is created.
+        rkRP = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\WIPNEM\\Parameters\\", true);
+
+        if (rkRP == null)
+        {
+          rkRP = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\WIPNEM", true);
+
+          if (rkRP != null)
+          {
+            rkRP.CreateSubKey("Parameters");
+
+            rkRP.Close();
+          }
+        }
+      }
+
+      // The key is reopened here so that all values are written under Parameters. If it still
+      // cannot be opened, nothing is saved and the globals keep their previous values.
+      rkRPA     = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\WIPNEM\\Parameters\\", true);
+
+      if (rkRPA != null)
+      {
+      rkRPA.SetValue("COI",    tb_COI.Text);             gsCOI = tb_COI.Text;
+      rkRPA.SetValue("CTI",    tb_CTI.Text);             gsCTI = tb_CTI.Text;
+
+      // An empty box is filled with its default so that Convert.ToUInt32 never receives an empty
+      // string. Non-numeric or negative text would still throw a FormatException or
+      // OverflowException after earlier values had already been written.
+      if (mtb_EBRaT.Text.Length == 0)
+        mtb_EBRaT.Text = "5";
+
+      rkRPA.SetValue("E_BRaT",  mtb_EBRaT.Text);        guE_BRaT = Convert.ToUInt32(mtb_EBRaT.Text);
+
+      if (mtb_EBReT.Text.Length == 0)
+        mtb_EBReT.Text = "10000000";
+
+      rkRPA.SetValue("E_BReT",  mtb_EBReT.Text);        guE_BReT = Convert.ToUInt32(mtb_EBReT.Text);
+
+      if (mtb_EBSeT.Text.Length == 0)
+        mtb_EBSeT.Text = "1000000";
+
+      rkRPA.SetValue("E_BSeT",  mtb_EBSeT.Text);        guE_BSeT = Convert.ToUInt32(mtb_EBSeT.Text);
+
+      if (mtb_ECT.Text.Length == 0)
+        mtb_ECT.Text = "128";
+
+      // E_CT sets both the number of conversation slots walked by the SOU_E logging routine and
+      // its scan threshold of E_CT/3.
+      rkRPA.SetValue("E_CT",    mtb_ECT.Text);          guE_CT = Convert.ToUInt32(mtb_ECT.Text);
+
+      if (mtb_EPRaT.Text.Length == 0)
+        mtb_EPRaT.Text = "1";
+
+      rkRPA.SetValue("E_PRaT",  mtb_EPRaT.Text);        guE_PRaT = Convert.ToUInt32(mtb_EPRaT.Text);
+
+      if (mtb_EPReT.Text.Length == 0)
+        mtb_EPReT.Text = "25000";
+
+      rkRPA.SetValue("E_PReT",  mtb_EPReT.Text);        guE_PReT = Convert.ToUInt32(mtb_EPReT.Text);
+
+      if (mtb_EPSeT.Text.Length == 0)
+        mtb_EPSeT.Text = "25000";
+
+      rkRPA.SetValue("E_PSeT",  mtb_EPSeT.Text);        guE_PSeT = Convert.ToUInt32(mtb_EPSeT.Text);
+
+      rkRPA.SetValue("FCRDOI", tb_FCRDOI.Text);         gsFCRDOI = tb_FCRDOI.Text;
+      rkRPA.SetValue("FCRDTI", tb_FCRDTI.Text);         gsFCRDTI = tb_FCRDTI.Text;
+
+      if (mtb_IBRaT.Text.Length == 0)
+        mtb_IBRaT.Text = "5";
+
+      rkRPA.SetValue("IBRaT",   mtb_IBRaT.Text);        guI_BRaT = Convert.ToUInt32(mtb_IBRaT.Text);
+
+      if (mtb_IBReT.Text.Length == 0)
+        mtb_IBReT.Text = "10000000";
+
+      rkRPA.SetValue("IBReT",   mtb_IBReT.Text);        guI_BReT = Convert.ToUInt32(mtb_IBReT.Text);
+
+      if (mtb_IBSeT.Text.Length == 0)
+        mtb_IBSeT.Text = "10000000";
+
+      rkRPA.SetValue("IBSeT",   mtb_IBSeT.Text);        guI_BSeT = Convert.ToUInt32(mtb_IBSeT.Text);
+
+      if (mtb_ICT.Text.Length == 0)
+        mtb_ICT.Text = "128";
+
+      // ICT plays the same role for the SOU_I routine, through guI_CT.
+      rkRPA.SetValue("ICT",     mtb_ICT.Text);         guI_CT = Convert.ToUInt32(mtb_ICT.Text);
+
+      if (cb_IgnoreICMP.Checked == true)
+      {
+        rkRPA.SetValue("IICMP", "Y"); gsIgnoreICMP = "Y"; 
+      }
+      else
+      {
+        rkRPA.SetValue("IICMP", "N"); gsIgnoreICMP = "N"; 
+      }
+
+      rkRPA.SetValue("I_N",     tb_IN.Text);          gsI_Networks    = tb_IN.Text;
+      rkRPA.SetValue("I_NN",    tb_INN.Text);         gsI_NetworkNames = tb_INN.Text;
+
+      rkRPA.SetValue("IPAOI", tb_IPAOI.Text);           gsIPAOI = tb_IPAOI.Text;
+      rkRPA.SetValue("IPATI", tb_IPATI.Text);           gsIPATI = tb_IPATI.Text;
+
+      if (mtb_IPRaT.Text.Length == 0)
+        mtb_IPRaT.Text = "5";
+
+      rkRPA.SetValue("I_PRaT",  mtb_IPRaT.Text);        guI_PRaT = Convert.ToUInt32(mtb_IPRaT.Text);
+
+      if (mtb_IPReT.Text.Length == 0)
+        mtb_IPReT.Text = "25000";
+
+      rkRPA.SetValue("I_PReT",  mtb_IPReT.Text);        guI_PReT = Convert.ToUInt32(mtb_IPReT.Text);
+
+      if (mtb_IPSeT.Text.Length == 0)
+        mtb_IPSeT.Text = "25000";
+
+      rkRPA.SetValue("I_PSeT",  mtb_IPSeT.Text);        guI_PSeT = Convert.ToUInt32(mtb_IPSeT.Text);
+
+      if (cb_IgnoreTCP.Checked == true)
+      {
+        rkRPA.SetValue("ITCP", "Y"); gsIgnoreTCP = "Y";
+      }
+      else
+      {
+        rkRPA.SetValue("ITCP", "N"); gsIgnoreTCP = "N"; 
+      }
+
+      if (cb_IgnoreUDP.Checked == true)
+      {
+        rkRPA.SetValue("IUDP", "Y"); gsIgnoreUDP = "Y"; 
+      }
+      else
+      {
+        rkRPA.SetValue("IUDP", "N"); gsIgnoreUDP = "N"; 
+      }
+
+      rkRPA.SetValue("LC", tb_LC.Text);               gsLicenseCode = tb_LC.Text;
+
+      rkRPA.SetValue("LFD", tb_LFD.Text);             gsLogFileDirectory = tb_LFD.Text;
+
+      // LIPATU is written straight from its global because it has no UI control.
+      rkRPA.SetValue("LIPATU", gsLIPATU);
+
+      rkRPA.SetValue("MS",    tb_MS.Text);            gsMailServer = tb_MS.Text;
+      rkRPA.SetValue("NOI",   tb_NOI.Text);           gsNOI = tb_NOI.Text;
+      rkRPA.SetValue("NTI",   tb_NTI.Text);           gsNTI = tb_NTI.Text;
+
+      // OS is always written as "D".
+      rkRPA.SetValue("OS", "D"); 
+
+      rkRPA.SetValue("REOI_1",   tb_REOI_1.Text);            gsREOI_1 = tb_REOI_1.Text;
+      rkRPA.SetValue("REOI_2",   tb_REOI_2.Text);            gsREOI_2 = tb_REOI_2.Text;
+      rkRPA.SetValue("REOI_3",   tb_REOI_3.Text);            gsREOI_3 = tb_REOI_3.Text;
+
+      rkRPA.SetValue("SKOI", tb_SKOI.Text);           gsSKOI = tb_SKOI.Text;
+      rkRPA.SetValue("SKTI", tb_SKTI.Text);           gsSKTI = tb_SKTI.Text;
+
+      rkRPA.SetValue("T",           tb_T.Text);             gsTo = tb_T.Text;
+
+      rkRPA.SetValue("TCPSPOI", tb_TCPSPOI.Text);     gsTCPSPOI = tb_TCPSPOI.Text;
+      rkRPA.SetValue("TCPSPTI", tb_TCPSPTI.Text);     gsTCPSPTI = tb_TCPSPTI.Text;
+
+      rkRPA.SetValue("UDPSPOI", tb_UDPSPOI.Text);     gsUDPSPOI = tb_UDPSPOI.Text;
+      rkRPA.SetValue("UDPSPTI", tb_UDPSPTI.Text);     gsUDPSPTI = tb_UDPSPTI.Text;
+
+      rkRPA.SetValue("URLOI",  tb_URLOI.Text);        gsURLOI = tb_URLOI.Text;
+      rkRPA.SetValue("URLTI",  tb_URLTI.Text);        gsURLTI = tb_URLTI.Text;
+
+      // The version string depends on whether the license code was validated earlier. It is not
+      // re-checked against the LC value saved above.
+      if (gbLicenseCodeValid == true)
+      {
+        gsVersion = "WIPNEM Licensed Edition v1.0";
+      }
+      else
+      {
+        gsVersion = "WIPNEM Shareware Edition v1.0";
+      }
+
+      rkRPA.SetValue("Version", gsVersion);
+
+      rkRPA.Close();
+      }
+    }
+  }
+}
