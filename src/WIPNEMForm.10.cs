@@ -328,6 +328,7 @@ namespace WIPNEM
                         if (gabSocketActive[giSocketToRead] && gaoSocketList[giSocketToRead].Available > 0)
                         {
                             bFoundDatagramToProcess = true;
+                            break;
                         }
                     }
                     if (!bFoundDatagramToProcess)
@@ -541,12 +542,12 @@ namespace WIPNEM
             gsREOI_1 = tb_REOI_1.Text;
             gsREOI_2 = tb_REOI_2.Text;
             gsREOI_3 = tb_REOI_3.Text;
-            WIPNEMDisplayRegistryVariables();
             // Saving has to come before validation and retrieval, since both read from the
-            // registry.
+            // registry. The values read back are then shown.
             WIPNEMSaveRegistryVariables();
             WIPNEMValidateLicenseCode();
             WIPNEMRetrieveRegistryVariables();
+            WIPNEMDisplayRegistryVariables();
             // Monitoring runs on its own thread so that the UI stays responsive. All inputs are
             // then disabled until Stop, so the settings cannot change while it runs.
             goThread = new Thread(new ThreadStart(WIPNEMRun));
@@ -748,8 +749,8 @@ namespace WIPNEM
         {
             if (tb_T.Text.IndexOf("@") <= 0)
             {
-                // Appends to gsTo as it stands, not to the text in the box.
-                gsTo = gsTo + "@" + gsLocalHostName;
+                // Completes the name typed in the box with the local host name.
+                gsTo = tb_T.Text + "@" + gsLocalHostName;
                 tb_T.Text = gsTo;
             }
             else

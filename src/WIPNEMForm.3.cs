@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using WinPcapF;
 
 namespace WIPNEM
 {
@@ -435,7 +434,7 @@ namespace WIPNEM
         // convert unsigned integer to the corresponding dot notation IP address string
         public string WIPNEMConvertIPAUINTToString(uint uIPA)
         {
-            IPAddress address = new IPAddress((long)uIPA);
+            IPAddress address = new IPAddress(new byte[] { (byte)(uIPA >> 24), (byte)(uIPA >> 16), (byte)(uIPA >> 8), (byte)uIPA });
             return address.ToString();
         }
 

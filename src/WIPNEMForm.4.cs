@@ -40,12 +40,11 @@ namespace WIPNEM
 
             luExchangeDataTransferRateOutbound = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
 
-            // Packet counts go through the same 8 / (seconds * 1000) scaling as bytes, so the
-            // value compared with guE_PRaT is packets times 8 per millisecond rather than packets
-            // per second.
-            luPacketsReceived = Convert.ToUInt32((8 * gauE_PacketsReceivedList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
+            // Packet counts are divided by the seconds alone, so the value compared with guE_PRaT
+            // is packets per second.
+            luPacketsReceived = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, 0] / ltsDuration.TotalSeconds);
 
-            luPacketsSent = Convert.ToUInt32((8 * gauE_PacketsSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
+            luPacketsSent = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, 0] / ltsDuration.TotalSeconds);
 
             // The report is produced only when at least one aggregate rate reaches its rate
             // threshold; otherwise the method writes nothing.
@@ -55,6 +54,9 @@ namespace WIPNEM
                 {
                     WIPNEMRetrieveUsernameListUsingSIPA();
                 }
+
+                // Each report counts towards the cap of 3 a source.
+                gauE_PacketMessageList[giIndexSIPA, 0]++;
 
                 // The absolute-count tests are checked in a fixed order, and the first one met
                 // names the event. When none is met, the label is empty even though a rate
@@ -133,10 +135,9 @@ namespace WIPNEM
                     {
                         for (int i1 = 0; i1 < giURLTI_ListCount; i1++)
                         {
-                            // Only a match after the first character counts, because IndexOf
-                            // returning 0 fails the > 0 test. A host name that starts with a
-                            // listed entry is therefore still reported.
-                            if (lsHostName.IndexOf(gasURLTI_List[i1]) > 0)
+                            // A listed entry found anywhere in the host name counts, the start
+                            // included.
+                            if (lsHostName.IndexOf(gasURLTI_List[i1]) >= 0)
                             {
                                 lbURLTI_List = true;
 
@@ -157,9 +158,9 @@ namespace WIPNEM
 
                         luDataTransferRateOutbound = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
 
-                        luPacketsReceived = Convert.ToUInt32((8 * gauE_PacketsReceivedList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
+                        luPacketsReceived = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, i] / ltsDuration.TotalSeconds);
 
-                        luPacketsSent = Convert.ToUInt32((8 * gauE_PacketsSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
+                        luPacketsSent = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, i] / ltsDuration.TotalSeconds);
 
                         // A single conversation is listed only if it reaches the same rate
                         // thresholds as the aggregate, so the printed list can be shorter than the
@@ -216,9 +217,9 @@ namespace WIPNEM
 
             luExchangeDataTransferRateOutbound = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
 
-            luPacketsReceived = Convert.ToUInt32((8 * gauI_PacketsReceivedList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
+            luPacketsReceived = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, 0] / ltsDuration.TotalSeconds);
 
-            luPacketsSent = Convert.ToUInt32((8 * gauI_PacketsSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
+            luPacketsSent = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, 0] / ltsDuration.TotalSeconds);
 
             if ((luExchangeDataTransferRateInbound >= guI_BRaT) || (luExchangeDataTransferRateOutbound >= guI_BRaT) || (luPacketsReceived >= guI_PRaT) || (luPacketsSent >= guI_PRaT))
             {
@@ -226,6 +227,8 @@ namespace WIPNEM
                 {
                     WIPNEMRetrieveUsernameListUsingSIPA();
                 }
+
+                gauI_PacketMessageList[giIndexSIPA, 0]++;
 
                 if (gauI_BytesReceivedList[giIndexSIPA, 0] >= guI_BReT)
                 {
@@ -296,9 +299,9 @@ namespace WIPNEM
                     {
                         for (int i1 = 0; i1 < giURLTI_ListCount; i1++)
                         {
-                            // Only a match after the first character excludes a conversation,
-                            // because IndexOf must return more than 0.
-                            if (lsHostName.IndexOf(gasURLTI_List[i1]) > 0)
+                            // A match anywhere in the host name, the start included, excludes a
+                            // conversation.
+                            if (lsHostName.IndexOf(gasURLTI_List[i1]) >= 0)
                             {
                                 lbURLTI_List = true;
 
@@ -317,9 +320,9 @@ namespace WIPNEM
 
                         luDataTransferRateOutbound = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
 
-                        luPacketsReceived = Convert.ToUInt32((8 * gauI_PacketsReceivedList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
+                        luPacketsReceived = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, i] / ltsDuration.TotalSeconds);
 
-                        luPacketsSent = Convert.ToUInt32((8 * gauI_PacketsSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
+                        luPacketsSent = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, i] / ltsDuration.TotalSeconds);
 
                         if ((luDataTransferRateInbound >= guI_BRaT) || (luDataTransferRateOutbound >= guI_BRaT) || (luPacketsReceived >= guI_PRaT) || (luPacketsSent >= guI_PRaT))
                         {
@@ -615,7 +618,7 @@ namespace WIPNEM
                 {
                     for (int i1 = 0; i1 < giURLTI_ListCount; i1++)
                     {
-                        if (lsHostName.IndexOf(gasURLTI_List[i1]) > 0)
+                        if (lsHostName.IndexOf(gasURLTI_List[i1]) >= 0)
                         {
                             lbURLTI_List = true;
 

@@ -98,14 +98,13 @@ namespace WIPNEM
 
 				bool bIgnorable=false;
 
-				// A conversation is hidden when its host name contains an entry of the URLTI list.
-				// Because the test is IndexOf > 0, a match at the very start of the name does not
-				// count and the conversation is still shown.
+				// A conversation is hidden when its host name contains an entry of the URLTI list,
+				// at any position, the very start of the name included.
 				if(giURLTI_ListCount>0)
 				{
 					for(int li_URLTI_List_Index=0;li_URLTI_List_Index<giURLTI_ListCount;li_URLTI_List_Index++)
 					{
-						if(sHostNameListEntry.IndexOf(gasURLTI_List[li_URLTI_List_Index])>0)
+						if(sHostNameListEntry.IndexOf(gasURLTI_List[li_URLTI_List_Index])>=0)
 						{
 							bIgnorable=true;
 							break;

@@ -642,10 +642,8 @@ namespace WIPNEM
 					{
 						if (sSubStr.Length > 0)
 						{
-							// This list converts tokens as plain unsigned numbers with
-							// Convert.ToUInt32, not as addresses. Non-numeric or negative text
-							// throws.
-							gauNTI_List[giNTI_ListCount, 0] = System.Convert.ToUInt32(sSubStr);
+							// Dotted addresses, converted as for the Networks Of Interest.
+							gauNTI_List[giNTI_ListCount, 0] = WIPNEMConvertIPAStringToUINT(sSubStr);
 						}
 						else
 						{
@@ -656,7 +654,7 @@ namespace WIPNEM
 					{
 						if (sSubStr.Length > 0)
 						{
-							gauNTI_List[giNTI_ListCount, 1] = System.Convert.ToUInt32(sSubStr);
+							gauNTI_List[giNTI_ListCount, 1] = WIPNEMConvertIPAStringToUINT(sSubStr);
 
 							if (giNTI_ListCount < 256)
 							{
@@ -835,7 +833,7 @@ namespace WIPNEM
 							}
 							if(iPortNo1 > -1 && iPortNo1 < 65535 && iPortNo2 > -1 && iPortNo2 < 65535)
 							{
-								for (iPortNo1 = iPortNo1; iPortNo1 < iPortNo2; iPortNo1++)
+								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
 									gabTCPSPOI[iPortNo1] = true;
 									giTCPSPOI_Count++;
@@ -919,7 +917,7 @@ namespace WIPNEM
 							}
 							if(iPortNo1 > -1 && iPortNo1 < 65535 && iPortNo2 > -1 && iPortNo2 < 65535)
 							{
-								for (iPortNo1 = iPortNo1; iPortNo1 < iPortNo2; iPortNo1++)
+								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
 									gabTCPSPTI[iPortNo1] = true;
 									giTCPSPTI_Count++;
@@ -977,7 +975,7 @@ namespace WIPNEM
 							}
 							if(iPortNo1 > -1 && iPortNo1 < 65535 && iPortNo2 > -1 && iPortNo2 < 65535)
 							{
-								for (iPortNo1 = iPortNo1; iPortNo1 < iPortNo2; iPortNo1++)
+								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
 									gabUDPSPOI[iPortNo1] = true;
 									giUDPSPOI_Count++;
@@ -1057,7 +1055,7 @@ namespace WIPNEM
 							}
 							if(iPortNo1 > -1 && iPortNo1 < 65535 && iPortNo2 > -1 && iPortNo2 < 65535)
 							{
-								for (iPortNo1 = iPortNo1; iPortNo1 < iPortNo2; iPortNo1++)
+								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
 									gabUDPSPTI[iPortNo1] = true;
 									giUDPSPTI_Count++;

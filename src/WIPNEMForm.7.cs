@@ -445,7 +445,7 @@ namespace WIPNEM
 						{
 							for (int i=0; i<giSKTI_ListCount; i++)
 							{
-								if (gsPacketBuffer.IndexOf(gasSKTI_List[i]) > 0)
+								if (gsPacketBuffer.IndexOf(gasSKTI_List[i]) >= 0)
 								{
 									gbAbortSearch = true;
 									

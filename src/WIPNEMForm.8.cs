@@ -765,9 +765,8 @@ namespace WIPNEM
                                         } //endif
 
                                       // Records lie contiguously, so the pointer advances by one
-                                      // structure size. This uses a 32-bit conversion of the
-                                      // pointer.
-                                      currentUser = new IntPtr(funcBuffer.ToInt32() + nStructSize);
+                                      // structure size. The pointer is kept whole (64-bit).
+                                      currentUser = new IntPtr(funcBuffer.ToInt64() + nStructSize);
                                       funcBuffer = currentUser;
 
                                     //increment pointer
@@ -778,7 +777,7 @@ namespace WIPNEM
                        } while (result == ERROR_MORE_DATA);              //end do
                     // The buffer returned by NetWkstaUserEnum must be released with
                     // NetApiBufferFree.
-                    NetApiBufferFree(bufferStart.ToInt32());  //clean up
+                    NetApiBufferFree(bufferStart);  //clean up
                   } //endif
                 else
                   {
@@ -843,14 +842,14 @@ namespace WIPNEM
                                               }
                                             gsUsernameList = gsUsernameList + wiStruct.wkui1_username + " (S)";
                                          }
-                                       currentUser = new IntPtr(funcBuffer.ToInt32() + nStructSize);
+                                       currentUser = new IntPtr(funcBuffer.ToInt64() + nStructSize);
                                        funcBuffer = currentUser;
                                    } //endfor
                               } //endif
 
                         //perform manditory buffer deallocation
                         } while (result == ERROR_MORE_DATA);             //end do
-                     NetApiBufferFree(bufferStart.ToInt32());  //clean up
+                     NetApiBufferFree(bufferStart);  //clean up
 
                      // When the destination also qualifies, the destination names are fetched too.
                      // The source names are saved first because that call overwrites
@@ -881,6 +880,7 @@ namespace WIPNEM
                     } //endif
                }      // if we needed to resolve the usernames...
                 else  { gsUsernameList = ""; }  //endif
+            gbUsernameListResolved = true;  //the list now holds this packet's usernames
          } //end  WIPNEMRetrieveUsernameListUsingSIPA
   } //end WIPNEMForm.cs
 } //end namespace

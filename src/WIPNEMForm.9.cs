@@ -1,11 +1,554 @@
 using System;
 using System.Management;
+using System.Net;
+using System.Net.Mail;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Win32;
  
 namespace WIPNEM
 {
   public partial class WIPNEMForm : System.Windows.Forms.Form
   {
+    // The capture thread started by b_Start_Click: sizes the run from the saved settings, then
+    // hands each IPv4 packet seen by the chosen local address to the categorizer and on to the
+    // internal or external processing, until Stop or Exit clears gbWIPNEMContinue.
+
+    public void WIPNEMRun()
+    {
+      int iI = 0;
+
+      WIPNEMParseRuntimeVariables();
+
+      // The arrays are sized once the parsed sizes are known.
+
+      WIPNEMAllocateRuntimeArrays();
+
+      WIPNEMOpenLogFiles();
+
+      if (gbLogUsingEMail == true)
+      {
+        if (gsFrom.Length == 0)
+          goMailMessage = new MailMessage("WIPNEM@" + gsLocalHostName, gsTo);
+        else
+          goMailMessage = new MailMessage(gsFrom, gsTo);
+
+        goSmtpClient = new SmtpClient(gsMailServer);
+      }
+
+      // The packet is needed as text for the keyword and pattern searches and for the data
+      // stream that the logs add when a list's _IPIL flag is on.
+
+      gbConvertPacketToString = (giSKOI_ListCount > 0) || (gsREOI_1.Length > 0) || (gsREOI_2.Length > 0) || (gsREOI_3.Length > 0) ||
+                                (gbLogUsingFile && (gbCOI_IPIL || gbFCRDOI_IPIL || gbIPAOI_IPIL || gbNOI_IPIL || gbSKOI_IPIL ||
+                                                    gbTCPSPOI_IPIL || gbUDPSPOI_IPIL || gbURLOI_IPIL));
+
+      gaoSocketList   = new Socket[gciSocketListMaximum];
+      gabSocketActive = new bool[gciSocketListMaximum];
+      giSocketToRead  = 0;
+
+      gbWIPNEMContinue = true;
+
+      try
+      {
+        // A raw IPv4 socket on the chosen local address, header included, receiving all.
+
+        try
+        {
+          gaoSocketList[0] = new Socket(AddressFamily.InterNetwork, SocketType.Raw, ProtocolType.IP);
+          gaoSocketList[0].Bind(new IPEndPoint(IPAddress.Parse(gsLIPATU), 0));
+          gaoSocketList[0].SetSocketOption(SocketOptionLevel.IP, SocketOptionName.HeaderIncluded, true);
+          gaoSocketList[0].IOControl(IOControlCode.ReceiveAll, BitConverter.GetBytes(1), null);
+          gabSocketActive[0] = true;
+        }
+        catch (Exception e)
+        {
+          WIPNEMDisplayStatusMessage("Unable to monitor " + gsLIPATU + ": " + e.Message);
+        }
+
+        while (gbWIPNEMContinue && gabSocketActive[giSocketToRead])
+        {
+          WIPNEMWaitOnSockets();
+
+          // Stop and Exit only clear gbWIPNEMContinue, so no wait for a packet lasts longer
+          // than a second.
+
+          if ((gaoSocketList[giSocketToRead].Poll(1000000, SelectMode.SelectRead) == false) || (gbWIPNEMContinue == false)) continue;
+
+          giPacketLength = gaoSocketList[giSocketToRead].Receive(gabPacketBuffer);
+
+          // The processing methods only ever set these flags, so each packet starts afresh.
+
+          gbProcessPacket        = true;
+          gbFoundSIPA            = false;
+          gbFoundDIPA            = false;
+          gbReverseIPAs          = false;
+          gbUsernameListResolved = false;
+
+          if (gbConvertPacketToString == true)
+            gsPacketBuffer = Encoding.ASCII.GetString(gabPacketBuffer, 0, giPacketLength);
+
+          gsSourceIPA      = String.Format("{0}.{1}.{2}.{3}", gabPacketBuffer[12], gabPacketBuffer[13], gabPacketBuffer[14], gabPacketBuffer[15]);
+          gsDestinationIPA = String.Format("{0}.{1}.{2}.{3}", gabPacketBuffer[16], gabPacketBuffer[17], gabPacketBuffer[18], gabPacketBuffer[19]);
+
+          if (gsResolveIPAs == "Y")
+          {
+            goIPHES = Dns.Resolve(gsSourceIPA);
+            gsSourceHostName = goIPHES.HostName;
+
+            goIPHED = Dns.Resolve(gsDestinationIPA);
+            gsDestinationHostName = goIPHED.HostName;
+          }
+          else
+          {
+            gsSourceHostName      = gsSourceIPA;
+            gsDestinationHostName = gsDestinationIPA;
+          }
+
+          WIPNEMProcessAndCategorizePacket();
+
+          if (gbProcessPacket == true)
+          {
+            // Only a packet between two internal networks is an internal one.
+
+            if ((guSourceNetwork == gciI_SourceNetwork) && (guDestinationNetwork == gciI_DestinationNetwork))
+              WIPNEMProcessPacket_I();
+            else
+              WIPNEMProcessPacket_E();
+          }
+        }
+      }
+      catch (ThreadInterruptedException)
+      {
+        // Stop and Exit interrupt a wait; gbWIPNEMContinue is already clear.
+      }
+      finally
+      {
+        for (iI = 0; iI < gciSocketListMaximum; iI++)
+        {
+          if (gaoSocketList[iI] != null) gaoSocketList[iI].Close();
+
+          gabSocketActive[iI] = false;
+        }
+      }
+    }
+
+    // General purpose WIPNEM logging routine for the BoP_E (bytes or packets, external) structure.
+
+    public void WIPNEMSaveLogMessageBoP_E()
+    {
+      // This version is for storage structure BoP_E, the same report as its status message.
+
+      bool bConversationMatch = false;
+
+      uint   uIA              = 0;
+      uint   uDA              = 0;
+      uint   uURLTI           = 0;
+      uint   uPR              = 0;
+      uint   uPS              = 0;
+
+      string sDA  = "";
+      string s    = "";
+      string sIP_PacketType = "";
+
+      TimeSpan tsDuration = System.DateTime.Now - gadtE_ConversationList[giIndexSIPA, 0];
+
+      uint uERDTR = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uESDTR = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+
+      uPR = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
+      uPS = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
+
+      // Nothing is logged unless an aggregate rate reaches its threshold.
+
+      if ((uERDTR < guE_BRaT) && (uESDTR < guE_BRaT) && (uPR < guE_PRaT) && (uPS < guE_PRaT)) return;
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      gswBoP_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswBoP_LogFile.WriteLine(" ");
+
+      gswBoP_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "exceeded a byte or packet threshold (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork +
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswBoP_LogFile.WriteLine(" ");
+
+      gswBoP_LogFile.WriteLine("Recent user account list:");
+
+      gswBoP_LogFile.WriteLine(" ");
+      gswBoP_LogFile.WriteLine("   " + gsUsernameList);
+      gswBoP_LogFile.WriteLine(" ");
+
+      gswBoP_LogFile.WriteLine("Recent conversation list follows:");
+
+      gswBoP_LogFile.WriteLine(" ");
+
+      for (uIA = 1; uIA < gaiE_ConversationListYCount[giIndexSIPA]; uIA++)
+      {
+        uDA = gauE_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
+
+        s  = gasE_HostNameList[giIndexSIPA, uIA];
+
+        if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
+          sIP_PacketType = "ICMP";
+        else if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciTCP_PacketType)
+          sIP_PacketType = "TCP";
+        else
+          sIP_PacketType = "UDP";
+
+        bConversationMatch = false;
+
+        for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
+        {
+          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          {
+            bConversationMatch = true;
+            break;
+          }
+        }
+
+        uint uRDTR = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uSDTR = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+
+        uPR = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
+        uPS = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
+
+        // As in the status message, only conversations that reach a rate threshold are listed.
+
+        if ((bConversationMatch == false) && ((uRDTR >= guE_BRaT) || (uSDTR >= guE_BRaT) || (uPR >= guE_PRaT) || (uPS >= guE_PRaT)))
+        {
+          gswBoP_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                   "DIPA " + sDA + " (" + s + ") ");
+          gswBoP_LogFile.WriteLine("       " + sIP_PacketType +
+                                   " SP " + (gauE_ServicePortsList[giIndexSIPA, uIA] >> 16) +
+                                   " DP " + (gauE_ServicePortsList[giIndexSIPA, uIA] & 0x0000FFFF) +
+                                   " PR " + gauE_PacketsReceivedList[giIndexSIPA, uIA] +
+                                   " PS " + gauE_PacketsSentList[giIndexSIPA, uIA] +
+                                   " BR " + gauE_BytesReceivedList[giIndexSIPA, uIA] +
+                                   " BS " + gauE_BytesSentList[giIndexSIPA, uIA] +
+                                   " ERDTR " + uRDTR + "kb/s  ESDTR " + uSDTR + "kb/s ");
+
+          gswBoP_LogFile.WriteLine(" ");
+        }
+      }
+
+      gswBoP_LogFile.WriteLine("Estimated aggregate receive data transfer rate is " + uERDTR + "kb/s");
+      gswBoP_LogFile.WriteLine("Estimated aggregate send data transfer rate is "    + uESDTR + "kb/s");
+
+      gswBoP_LogFile.WriteLine(" ");
+    }
+
+    // General purpose WIPNEM logging routine for the BoP_I (bytes or packets, internal) structure.
+
+    public void WIPNEMSaveLogMessageBoP_I()
+    {
+      // This version is for storage structure BoP_I, the same report as its status message.
+
+      bool bConversationMatch = false;
+
+      uint   uIA              = 0;
+      uint   uDA              = 0;
+      uint   uURLTI           = 0;
+      uint   uPR              = 0;
+      uint   uPS              = 0;
+
+      string sDA  = "";
+      string s    = "";
+      string sIP_PacketType = "";
+
+      TimeSpan tsDuration = System.DateTime.Now - gadtI_ConversationList[giIndexSIPA, 0];
+
+      uint uERDTR = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uESDTR = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+
+      uPR = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
+      uPS = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
+
+      // Nothing is logged unless an aggregate rate reaches its threshold.
+
+      if ((uERDTR < guI_BRaT) && (uESDTR < guI_BRaT) && (uPR < guI_PRaT) && (uPS < guI_PRaT)) return;
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      gswBoP_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswBoP_LogFile.WriteLine(" ");
+
+      gswBoP_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "exceeded a byte or packet threshold (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork +
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswBoP_LogFile.WriteLine(" ");
+
+      gswBoP_LogFile.WriteLine("Recent user account list:");
+
+      gswBoP_LogFile.WriteLine(" ");
+      gswBoP_LogFile.WriteLine("   " + gsUsernameList);
+      gswBoP_LogFile.WriteLine(" ");
+
+      gswBoP_LogFile.WriteLine("Recent conversation list follows:");
+
+      gswBoP_LogFile.WriteLine(" ");
+
+      for (uIA = 1; uIA < gaiI_ConversationListYCount[giIndexSIPA]; uIA++)
+      {
+        uDA = gauI_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
+
+        s  = gasI_HostNameList[giIndexSIPA, uIA];
+
+        if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
+          sIP_PacketType = "ICMP";
+        else if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciTCP_PacketType)
+          sIP_PacketType = "TCP";
+        else
+          sIP_PacketType = "UDP";
+
+        bConversationMatch = false;
+
+        for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
+        {
+          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          {
+            bConversationMatch = true;
+            break;
+          }
+        }
+
+        uint uRDTR = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uSDTR = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+
+        uPR = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
+        uPS = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
+
+        // As in the status message, only conversations that reach a rate threshold are listed.
+
+        if ((bConversationMatch == false) && ((uRDTR >= guI_BRaT) || (uSDTR >= guI_BRaT) || (uPR >= guI_PRaT) || (uPS >= guI_PRaT)))
+        {
+          gswBoP_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                   "DIPA " + sDA + " (" + s + ") ");
+          gswBoP_LogFile.WriteLine("       " + sIP_PacketType +
+                                   " SP " + (gauI_ServicePortsList[giIndexSIPA, uIA] >> 16) +
+                                   " DP " + (gauI_ServicePortsList[giIndexSIPA, uIA] & 0x0000FFFF) +
+                                   " PR " + gauI_PacketsReceivedList[giIndexSIPA, uIA] +
+                                   " PS " + gauI_PacketsSentList[giIndexSIPA, uIA] +
+                                   " BR " + gauI_BytesReceivedList[giIndexSIPA, uIA] +
+                                   " BS " + gauI_BytesSentList[giIndexSIPA, uIA] +
+                                   " ERDTR " + uRDTR + "kb/s  ESDTR " + uSDTR + "kb/s ");
+
+          gswBoP_LogFile.WriteLine(" ");
+        }
+      }
+
+      gswBoP_LogFile.WriteLine("Estimated aggregate receive data transfer rate is " + uERDTR + "kb/s");
+      gswBoP_LogFile.WriteLine("Estimated aggregate send data transfer rate is "    + uESDTR + "kb/s");
+
+      gswBoP_LogFile.WriteLine(" ");
+    }
+
+    public void WIPNEMSaveLogMessageCOI()
+    {
+      // Resolve this network username list if it hasn't been done already.
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      gswCOI_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswCOI_LogFile.WriteLine(" ");
+
+      gswCOI_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "encountered a conversation of interest (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork +
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswCOI_LogFile.WriteLine(" ");
+
+      gswCOI_LogFile.WriteLine("Recent user account list:");
+
+      gswCOI_LogFile.WriteLine(" ");
+      gswCOI_LogFile.WriteLine("   " + gsUsernameList);
+      gswCOI_LogFile.WriteLine(" ");
+
+      gswCOI_LogFile.WriteLine("Recent conversation list follows:");
+      gswCOI_LogFile.WriteLine(" ");
+      gswCOI_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                 "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") ");
+      gswCOI_LogFile.WriteLine("       " + gsIP_PacketType +
+                                 " SP " + guSourcePort + " DP " + guDestinationPort +
+                                 " PL " + giPacketLength + gsMessageBodyTrailer);
+
+      gswCOI_LogFile.WriteLine(" ");
+
+      if (gbCOI_IPIL == true)
+      {
+        gswCOI_LogFile.WriteLine("Portion of matching data stream follows:");
+        gswCOI_LogFile.WriteLine(" ");
+        gswCOI_LogFile.WriteLine(gsPacketBuffer);
+        gswCOI_LogFile.WriteLine(" ");
+      }
+    }
+
+    public void WIPNEMSaveLogMessageFCRDOI()
+    {
+      // Resolve this network username list if it hasn't been done already.
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      gswFCRDOI_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswFCRDOI_LogFile.WriteLine(" ");
+
+      gswFCRDOI_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "encountered a foreign country root domain of interest (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork +
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswFCRDOI_LogFile.WriteLine(" ");
+
+      gswFCRDOI_LogFile.WriteLine("Recent user account list:");
+
+      gswFCRDOI_LogFile.WriteLine(" ");
+      gswFCRDOI_LogFile.WriteLine("   " + gsUsernameList);
+      gswFCRDOI_LogFile.WriteLine(" ");
+
+      gswFCRDOI_LogFile.WriteLine("Recent conversation list follows:");
+      gswFCRDOI_LogFile.WriteLine(" ");
+      gswFCRDOI_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                 "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") ");
+      gswFCRDOI_LogFile.WriteLine("       " + gsIP_PacketType +
+                                 " SP " + guSourcePort + " DP " + guDestinationPort +
+                                 " PL " + giPacketLength + gsMessageBodyTrailer);
+
+      gswFCRDOI_LogFile.WriteLine(" ");
+
+      if (gbFCRDOI_IPIL == true)
+      {
+        gswFCRDOI_LogFile.WriteLine("Portion of matching data stream follows:");
+        gswFCRDOI_LogFile.WriteLine(" ");
+        gswFCRDOI_LogFile.WriteLine(gsPacketBuffer);
+        gswFCRDOI_LogFile.WriteLine(" ");
+      }
+    }
+
+    public void WIPNEMSaveLogMessageIPAOI()
+    {
+      gswIPAOI_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswIPAOI_LogFile.WriteLine(" ");
+
+      gswIPAOI_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "encountered an IPA of interest (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork +
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswIPAOI_LogFile.WriteLine(" ");
+
+      gswIPAOI_LogFile.WriteLine("Recent conversation list follows:");
+      gswIPAOI_LogFile.WriteLine(" ");
+      gswIPAOI_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                 "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") ");
+      gswIPAOI_LogFile.WriteLine("       " + gsIP_PacketType +
+                                 " SP " + guSourcePort + " DP " + guDestinationPort +
+                                 " PL " + giPacketLength + gsMessageBodyTrailer);
+
+      gswIPAOI_LogFile.WriteLine(" ");
+
+      if (gbIPAOI_IPIL == true)
+      {
+        gswIPAOI_LogFile.WriteLine("Portion of matching data stream follows:");
+        gswIPAOI_LogFile.WriteLine(" ");
+        gswIPAOI_LogFile.WriteLine(gsPacketBuffer);
+        gswIPAOI_LogFile.WriteLine(" ");
+      }
+    }
+
+    public void WIPNEMSaveLogMessageNOI()
+    {
+      gswNOI_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswNOI_LogFile.WriteLine(" ");
+
+      gswNOI_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "encountered an IPA within a network of interest (" +
+                               gsMessageEventInfo + ") on " + gsMessageBodyNetwork +
+                               " network (" + gsMessageBodyNetworkName + ").");
+
+      gswNOI_LogFile.WriteLine(" ");
+
+      gswNOI_LogFile.WriteLine("Recent conversation list follows:");
+      gswNOI_LogFile.WriteLine(" ");
+      gswNOI_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                 "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") ");
+      gswNOI_LogFile.WriteLine("       " + gsIP_PacketType +
+                                 " SP " + guSourcePort + " DP " + guDestinationPort +
+                                 " PL " + giPacketLength + gsMessageBodyTrailer);
+
+      gswNOI_LogFile.WriteLine(" ");
+
+      if (gbNOI_IPIL == true)
+      {
+        gswNOI_LogFile.WriteLine("Portion of matching data stream follows:");
+        gswNOI_LogFile.WriteLine(" ");
+        gswNOI_LogFile.WriteLine(gsPacketBuffer);
+        gswNOI_LogFile.WriteLine(" ");
+      }
+    }
+
+    public void WIPNEMSaveLogMessageSKOI()
+    {
+      // Resolve this network username list if it hasn't been done already.
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      gswSKOI_LogFile.WriteLine(System.DateTime.Now.ToString());
+
+      gswSKOI_LogFile.WriteLine(" ");
+
+      gswSKOI_LogFile.WriteLine(gsLocalHostName + ": " +
+                               gsSourceIPA + " (" + gsSourceHostName + ") " +
+                               "external network (" + gsMessageBodyNetworkName +
+                               ") keyword search match for " + gsMessageEventInfo + ".");
+
+      gswSKOI_LogFile.WriteLine(" ");
+
+      gswSKOI_LogFile.WriteLine("Recent user account list:");
+
+      gswSKOI_LogFile.WriteLine(" ");
+      gswSKOI_LogFile.WriteLine("   " + gsUsernameList);
+      gswSKOI_LogFile.WriteLine(" ");
+
+      gswSKOI_LogFile.WriteLine("Recent conversation list follows:");
+      gswSKOI_LogFile.WriteLine(" ");
+      gswSKOI_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                 "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") ");
+      gswSKOI_LogFile.WriteLine("       " + gsIP_PacketType +
+                                 " SP " + guSourcePort + " DP " + guDestinationPort +
+                                 " PL " + giPacketLength + gsMessageBodyTrailer);
+
+      gswSKOI_LogFile.WriteLine(" ");
+
+      if (gbSKOI_IPIL == true)
+      {
+        gswSKOI_LogFile.WriteLine("Portion of matching data stream follows:");
+        gswSKOI_LogFile.WriteLine(" ");
+        gswSKOI_LogFile.WriteLine(gsPacketBuffer);
+        gswSKOI_LogFile.WriteLine(" ");
+      }
+    }
+
     // General purpose WIPNEM logging routine for SOU_E RPA SO structure.
 
     public void WIPNEMSaveLogMessageSOU_E()
@@ -110,10 +653,9 @@ namespace WIPNEM
         {
           for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
           {
-            // A pattern found at position 0 does not count as a match, because the test is "> 0".
-            // Only a pattern that appears after the first character of the host name suppresses
-            // the entry. If a list entry is null, IndexOf throws.
-            if (s.IndexOf(gasURLTI_List[uURLTI]) > 0)
+            // A pattern found anywhere in the host name, position 0 included, suppresses the
+            // entry. If a list entry is null, IndexOf throws.
+            if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
             {
               bConversationMatch = true;
               break;
@@ -247,9 +789,9 @@ namespace WIPNEM
         {
           for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
           {
-            // As in the SOU_E routine, a pattern matching only at the start of the host name does
-            // not suppress the entry.
-            if (s.IndexOf(gasURLTI_List[uURLTI]) > 0)
+            // As in the SOU_E routine, a pattern found anywhere in the host name suppresses the
+            // entry.
+            if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
             {
               bConversationMatch = true;
               break;
@@ -577,6 +1119,8 @@ namespace WIPNEM
       if (rkRPA != null)
       {
       rkRPA.SetValue("COI",    tb_COI.Text);             gsCOI = tb_COI.Text;
+      rkRPA.SetValue("COIIPIL", gsCOI_IPIL);
+      rkRPA.SetValue("COIIPIM", gsCOI_IPIM);
       rkRPA.SetValue("CTI",    tb_CTI.Text);             gsCTI = tb_CTI.Text;
 
       // An empty box is filled with its default so that Convert.ToUInt32 never receives an empty
@@ -620,28 +1164,30 @@ namespace WIPNEM
       rkRPA.SetValue("E_PSeT",  mtb_EPSeT.Text);        guE_PSeT = Convert.ToUInt32(mtb_EPSeT.Text);
 
       rkRPA.SetValue("FCRDOI", tb_FCRDOI.Text);         gsFCRDOI = tb_FCRDOI.Text;
+      rkRPA.SetValue("FCRDOI_IPIL", gsFCRDOI_IPIL);
+      rkRPA.SetValue("FCRDOI_IPIM", gsFCRDOI_IPIM);
       rkRPA.SetValue("FCRDTI", tb_FCRDTI.Text);         gsFCRDTI = tb_FCRDTI.Text;
 
       if (mtb_IBRaT.Text.Length == 0)
         mtb_IBRaT.Text = "5";
 
-      rkRPA.SetValue("IBRaT",   mtb_IBRaT.Text);        guI_BRaT = Convert.ToUInt32(mtb_IBRaT.Text);
+      rkRPA.SetValue("I_BRaT",  mtb_IBRaT.Text);        guI_BRaT = Convert.ToUInt32(mtb_IBRaT.Text);
 
       if (mtb_IBReT.Text.Length == 0)
         mtb_IBReT.Text = "10000000";
 
-      rkRPA.SetValue("IBReT",   mtb_IBReT.Text);        guI_BReT = Convert.ToUInt32(mtb_IBReT.Text);
+      rkRPA.SetValue("I_BReT",  mtb_IBReT.Text);        guI_BReT = Convert.ToUInt32(mtb_IBReT.Text);
 
       if (mtb_IBSeT.Text.Length == 0)
         mtb_IBSeT.Text = "10000000";
 
-      rkRPA.SetValue("IBSeT",   mtb_IBSeT.Text);        guI_BSeT = Convert.ToUInt32(mtb_IBSeT.Text);
+      rkRPA.SetValue("I_BSeT",  mtb_IBSeT.Text);        guI_BSeT = Convert.ToUInt32(mtb_IBSeT.Text);
 
       if (mtb_ICT.Text.Length == 0)
         mtb_ICT.Text = "128";
 
       // ICT plays the same role for the SOU_I routine, through guI_CT.
-      rkRPA.SetValue("ICT",     mtb_ICT.Text);         guI_CT = Convert.ToUInt32(mtb_ICT.Text);
+      rkRPA.SetValue("I_CT",    mtb_ICT.Text);         guI_CT = Convert.ToUInt32(mtb_ICT.Text);
 
       if (cb_IgnoreICMP.Checked == true)
       {
@@ -656,6 +1202,8 @@ namespace WIPNEM
       rkRPA.SetValue("I_NN",    tb_INN.Text);         gsI_NetworkNames = tb_INN.Text;
 
       rkRPA.SetValue("IPAOI", tb_IPAOI.Text);           gsIPAOI = tb_IPAOI.Text;
+      rkRPA.SetValue("IPAOI_IPIL", gsIPAOI_IPIL);
+      rkRPA.SetValue("IPAOI_IPIM", gsIPAOI_IPIM);
       rkRPA.SetValue("IPATI", tb_IPATI.Text);           gsIPATI = tb_IPATI.Text;
 
       if (mtb_IPRaT.Text.Length == 0)
@@ -700,6 +1248,8 @@ namespace WIPNEM
 
       rkRPA.SetValue("MS",    tb_MS.Text);            gsMailServer = tb_MS.Text;
       rkRPA.SetValue("NOI",   tb_NOI.Text);           gsNOI = tb_NOI.Text;
+      rkRPA.SetValue("NOI_IPIL", gsNOI_IPIL);
+      rkRPA.SetValue("NOI_IPIM", gsNOI_IPIM);
       rkRPA.SetValue("NTI",   tb_NTI.Text);           gsNTI = tb_NTI.Text;
 
       // OS is always written as "D".
@@ -710,17 +1260,25 @@ namespace WIPNEM
       rkRPA.SetValue("REOI_3",   tb_REOI_3.Text);            gsREOI_3 = tb_REOI_3.Text;
 
       rkRPA.SetValue("SKOI", tb_SKOI.Text);           gsSKOI = tb_SKOI.Text;
+      rkRPA.SetValue("SKOI_IPIL", gsSKOI_IPIL);
+      rkRPA.SetValue("SKOI_IPIM", gsSKOI_IPIM);
       rkRPA.SetValue("SKTI", tb_SKTI.Text);           gsSKTI = tb_SKTI.Text;
 
       rkRPA.SetValue("T",           tb_T.Text);             gsTo = tb_T.Text;
 
       rkRPA.SetValue("TCPSPOI", tb_TCPSPOI.Text);     gsTCPSPOI = tb_TCPSPOI.Text;
+      rkRPA.SetValue("TCPSPOI_IPIL", gsTCPSPOI_IPIL);
+      rkRPA.SetValue("TCPSPOI_IPIM", gsTCPSPOI_IPIM);
       rkRPA.SetValue("TCPSPTI", tb_TCPSPTI.Text);     gsTCPSPTI = tb_TCPSPTI.Text;
 
       rkRPA.SetValue("UDPSPOI", tb_UDPSPOI.Text);     gsUDPSPOI = tb_UDPSPOI.Text;
+      rkRPA.SetValue("UDPSPOI_IPIL", gsUDPSPOI_IPIL);
+      rkRPA.SetValue("UDPSPOI_IPIM", gsUDPSPOI_IPIM);
       rkRPA.SetValue("UDPSPTI", tb_UDPSPTI.Text);     gsUDPSPTI = tb_UDPSPTI.Text;
 
       rkRPA.SetValue("URLOI",  tb_URLOI.Text);        gsURLOI = tb_URLOI.Text;
+      rkRPA.SetValue("URLOI_IPIL", gsURLOI_IPIL);
+      rkRPA.SetValue("URLOI_IPIM", gsURLOI_IPIM);
       rkRPA.SetValue("URLTI",  tb_URLTI.Text);        gsURLTI = tb_URLTI.Text;
 
       // The version string depends on whether the license code was validated earlier. It is not
@@ -734,10 +1292,582 @@ namespace WIPNEM
         gsVersion = "WIPNEM Shareware Edition v1.0";
       }
 
-      rkRPA.SetValue("Version", gsVersion);
+      rkRPA.SetValue("V", gsVersion);
 
       rkRPA.Close();
       }
+    }
+
+    public void WIPNEMSendMailMessageBoP_E()
+    {
+      uint   uIA = 0;
+      uint   uDA = 0;
+      uint   uURLTI = 0;
+      uint   uPR = 0;
+      uint   uPS = 0;
+
+      bool   bConversationMatch = false;
+
+      string sDA = "";
+      string s   = "";
+      string sIP_PacketType = "";
+
+      TimeSpan tsDuration = System.DateTime.Now - gadtE_ConversationList[giIndexSIPA, 0];
+
+      uint uERDTR = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uESDTR = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+
+      uPR = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
+      uPS = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
+
+      // Nothing is sent unless an aggregate rate reaches its threshold, as for the status message.
+
+      if ((uERDTR < guE_BRaT) && (uESDTR < guE_BRaT) && (uPR < guE_PRaT) && (uPS < guE_PRaT)) return;
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "exceeded a byte or packet threshold (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent user account list:\r\n\r\n" +
+                              "   " + gsUsernameList + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n";
+
+      for (uIA = 1; uIA < gaiE_ConversationListYCount[giIndexSIPA]; uIA++)
+      {
+        uDA = gauE_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
+
+        s  = gasE_HostNameList[giIndexSIPA, uIA];
+
+        if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
+          sIP_PacketType = "ICMP";
+        else if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciTCP_PacketType)
+          sIP_PacketType = "TCP";
+        else
+          sIP_PacketType = "UDP";
+
+        bConversationMatch = false;
+
+        for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
+        {
+          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          {
+            bConversationMatch = true;
+            break;
+          }
+        }
+
+        uint uRDTR = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uSDTR = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+
+        uPR = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
+        uPS = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
+
+        if ((bConversationMatch == false) && ((uRDTR >= guE_BRaT) || (uSDTR >= guE_BRaT) || (uPR >= guE_PRaT) || (uPS >= guE_PRaT)))
+        {
+          goMailMessage.Body += "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                "DIPA " + sDA + " (" + s + ") \r\n" +
+                                "       " + sIP_PacketType +
+                                " SP " + (gauE_ServicePortsList[giIndexSIPA, uIA] >> 16) +
+                                " DP " + (gauE_ServicePortsList[giIndexSIPA, uIA] & 0x0000FFFF) +
+                                " PR " + gauE_PacketsReceivedList[giIndexSIPA, uIA] +
+                                " PS " + gauE_PacketsSentList[giIndexSIPA, uIA] +
+                                " BR " + gauE_BytesReceivedList[giIndexSIPA, uIA] +
+                                " BS " + gauE_BytesSentList[giIndexSIPA, uIA] +
+                                " ERDTR " + uRDTR + "kb/s  ESDTR " + uSDTR + "kb/s \r\n\r\n";
+        }
+      }
+
+      goMailMessage.Body += "Estimated aggregate receive data transfer rate is " + uERDTR + "kb/s\r\n" +
+                            "Estimated aggregate send data transfer rate is "    + uESDTR + "kb/s\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageBoP_I()
+    {
+      uint   uIA = 0;
+      uint   uDA = 0;
+      uint   uURLTI = 0;
+      uint   uPR = 0;
+      uint   uPS = 0;
+
+      bool   bConversationMatch = false;
+
+      string sDA = "";
+      string s   = "";
+      string sIP_PacketType = "";
+
+      TimeSpan tsDuration = System.DateTime.Now - gadtI_ConversationList[giIndexSIPA, 0];
+
+      uint uERDTR = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uESDTR = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+
+      uPR = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
+      uPS = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
+
+      // Nothing is sent unless an aggregate rate reaches its threshold, as for the status message.
+
+      if ((uERDTR < guI_BRaT) && (uESDTR < guI_BRaT) && (uPR < guI_PRaT) && (uPS < guI_PRaT)) return;
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "exceeded a byte or packet threshold (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent user account list:\r\n\r\n" +
+                              "   " + gsUsernameList + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n";
+
+      for (uIA = 1; uIA < gaiI_ConversationListYCount[giIndexSIPA]; uIA++)
+      {
+        uDA = gauI_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
+
+        s  = gasI_HostNameList[giIndexSIPA, uIA];
+
+        if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
+          sIP_PacketType = "ICMP";
+        else if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciTCP_PacketType)
+          sIP_PacketType = "TCP";
+        else
+          sIP_PacketType = "UDP";
+
+        bConversationMatch = false;
+
+        for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
+        {
+          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          {
+            bConversationMatch = true;
+            break;
+          }
+        }
+
+        uint uRDTR = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uSDTR = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+
+        uPR = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
+        uPS = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
+
+        if ((bConversationMatch == false) && ((uRDTR >= guI_BRaT) || (uSDTR >= guI_BRaT) || (uPR >= guI_PRaT) || (uPS >= guI_PRaT)))
+        {
+          goMailMessage.Body += "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                "DIPA " + sDA + " (" + s + ") \r\n" +
+                                "       " + sIP_PacketType +
+                                " SP " + (gauI_ServicePortsList[giIndexSIPA, uIA] >> 16) +
+                                " DP " + (gauI_ServicePortsList[giIndexSIPA, uIA] & 0x0000FFFF) +
+                                " PR " + gauI_PacketsReceivedList[giIndexSIPA, uIA] +
+                                " PS " + gauI_PacketsSentList[giIndexSIPA, uIA] +
+                                " BR " + gauI_BytesReceivedList[giIndexSIPA, uIA] +
+                                " BS " + gauI_BytesSentList[giIndexSIPA, uIA] +
+                                " ERDTR " + uRDTR + "kb/s  ESDTR " + uSDTR + "kb/s \r\n\r\n";
+        }
+      }
+
+      goMailMessage.Body += "Estimated aggregate receive data transfer rate is " + uERDTR + "kb/s\r\n" +
+                            "Estimated aggregate send data transfer rate is "    + uESDTR + "kb/s\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageCOI()
+    {
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "encountered a conversation of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent user account list:\r\n\r\n" +
+                              "   " + gsUsernameList + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n" +
+                              "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                              "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") \r\n" +
+                              "       " + gsIP_PacketType +
+                              " SP " + guSourcePort + " DP " + guDestinationPort +
+                              " PL " + giPacketLength + gsMessageBodyTrailer + "\r\n";
+
+      // The data stream goes with the message when that list's _IPIM flag is on.
+
+      if (gbCOI_IPIM == true)
+        goMailMessage.Body += "\r\nPortion of matching data stream follows:\r\n\r\n" + gsPacketBuffer + "\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageFCRDOI()
+    {
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "encountered a foreign country root domain of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent user account list:\r\n\r\n" +
+                              "   " + gsUsernameList + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n" +
+                              "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                              "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") \r\n" +
+                              "       " + gsIP_PacketType +
+                              " SP " + guSourcePort + " DP " + guDestinationPort +
+                              " PL " + giPacketLength + gsMessageBodyTrailer + "\r\n";
+
+      if (gbFCRDOI_IPIM == true)
+        goMailMessage.Body += "\r\nPortion of matching data stream follows:\r\n\r\n" + gsPacketBuffer + "\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageIPAOI()
+    {
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "encountered an IPA of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n" +
+                              "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                              "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") \r\n" +
+                              "       " + gsIP_PacketType +
+                              " SP " + guSourcePort + " DP " + guDestinationPort +
+                              " PL " + giPacketLength + gsMessageBodyTrailer + "\r\n";
+
+      if (gbIPAOI_IPIM == true)
+        goMailMessage.Body += "\r\nPortion of matching data stream follows:\r\n\r\n" + gsPacketBuffer + "\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageNOI()
+    {
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "encountered an IPA within a network of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n" +
+                              "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                              "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") \r\n" +
+                              "       " + gsIP_PacketType +
+                              " SP " + guSourcePort + " DP " + guDestinationPort +
+                              " PL " + giPacketLength + gsMessageBodyTrailer + "\r\n";
+
+      if (gbNOI_IPIM == true)
+        goMailMessage.Body += "\r\nPortion of matching data stream follows:\r\n\r\n" + gsPacketBuffer + "\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageSKOI()
+    {
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "external network (" + gsMessageBodyNetworkName + ") keyword search match for " + gsMessageEventInfo + ".";
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent user account list:\r\n\r\n" +
+                              "   " + gsUsernameList + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n" +
+                              "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                              "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") \r\n" +
+                              "       " + gsIP_PacketType +
+                              " SP " + guSourcePort + " DP " + guDestinationPort +
+                              " PL " + giPacketLength + gsMessageBodyTrailer + "\r\n";
+
+      if (gbSKOI_IPIM == true)
+        goMailMessage.Body += "\r\nPortion of matching data stream follows:\r\n\r\n" + gsPacketBuffer + "\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageSOU_E()
+    {
+      bool bScanCheck = false;
+      bool bConversationMatch = false;
+
+      uint   uIP_ClassB       = 0;
+      uint   uIA              = 0;
+      uint   uURLTI           = 0;
+
+      string sDA  = "";
+      string s    = "";
+      string sIP_PacketType = "";
+      string sHeadline = "";
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      // The same scan check as the status message and the log.
+
+      for (uIA = 0; uIA < 65536; uIA++) gauIP_ClassBCountList[uIA] = 0;
+
+      for (uIA = 0; uIA < guE_CT; uIA++)
+      {
+        uIP_ClassB = gauE_ConversationList[giIndexSIPA, uIA];
+        uIP_ClassB = ((uIP_ClassB >> 24) << 8) + ((uIP_ClassB >> 16) & 0x000000ff);
+        gauIP_ClassBCountList[uIP_ClassB]++;
+        if (gauIP_ClassBCountList[uIP_ClassB] >= (guE_CT/3))
+        {
+          bScanCheck = true;
+          break;
+        }
+      }
+
+      if (bScanCheck == true)
+        sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") appears to be scanning " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+      else
+        sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") appears to be engaging in excessive usage on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent user account list:\r\n\r\n" +
+                              "   " + gsUsernameList + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n";
+
+      for (uIA = 1; uIA < guE_CT; uIA++)
+      {
+        uIP_ClassB = gauE_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uIP_ClassB >> 24, (uIP_ClassB >> 16) & 0x000000FF, (uIP_ClassB >> 8) & 0x000000FF, uIP_ClassB & 0x000000FF);
+
+        s  = gasE_HostNameList[giIndexSIPA, uIA];
+
+        if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
+          sIP_PacketType = "ICMP";
+        else if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciTCP_PacketType)
+          sIP_PacketType = "TCP";
+        else
+          sIP_PacketType = "UDP";
+
+        bConversationMatch = false;
+
+        for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
+        {
+          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          {
+            bConversationMatch = true;
+            break;
+          }
+        }
+
+        if (bConversationMatch == false)
+        {
+          goMailMessage.Body += "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                "DIPA " + sDA + " (" + s + ") \r\n" +
+                                "       " + sIP_PacketType +
+                                " SP " + (gauE_ServicePortsList[giIndexSIPA, uIA] >> 16) +
+                                " DP " + (gauE_ServicePortsList[giIndexSIPA, uIA] & 0x00ffff) +
+                                " PR " + gauE_PacketsReceivedList[giIndexSIPA, uIA] +
+                                " PS " + gauE_PacketsSentList[giIndexSIPA, uIA] +
+                                " BR " + gauE_BytesReceivedList[giIndexSIPA, uIA] +
+                                " BS " + gauE_BytesSentList[giIndexSIPA, uIA] +
+                                " ERDTR " + Convert.ToInt32((gauE_BytesReceivedList[giIndexSIPA, uIA]*8)/(gtsDelta.TotalSeconds*1000)) +
+                                " kb/s ESDTR " + Convert.ToInt32((gauE_BytesSentList[giIndexSIPA, uIA]*8)/(gtsDelta.TotalSeconds*1000)) + "kb/s\r\n\r\n";
+        }
+      }
+
+      goMailMessage.Body += "Estimated aggregate receive data transfer rate is " + Convert.ToInt32((gauE_BytesReceivedList[giIndexSIPA, 0]*8)/(gtsDelta.TotalSeconds*1000)) + "kb/s\r\n" +
+                            "Estimated aggregate send data transfer rate is "    + Convert.ToInt32((gauE_BytesSentList[giIndexSIPA, 0]*8)/(gtsDelta.TotalSeconds*1000))     + "kb/s\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageSOU_I()
+    {
+      bool bScanCheck = false;
+      bool bConversationMatch = false;
+
+      uint   uIP_ClassB       = 0;
+      uint   uIA              = 0;
+      uint   uURLTI           = 0;
+
+      string sDA  = "";
+      string s    = "";
+      string sIP_PacketType = "";
+      string sHeadline = "";
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      // The same scan check as the status message and the log.
+
+      for (uIA = 0; uIA < 65536; uIA++) gauIP_ClassBCountList[uIA] = 0;
+
+      for (uIA = 0; uIA < guI_CT; uIA++)
+      {
+        uIP_ClassB = gauI_ConversationList[giIndexSIPA, uIA];
+        uIP_ClassB = ((uIP_ClassB >> 24) << 8) + ((uIP_ClassB >> 16) & 0x000000ff);
+        gauIP_ClassBCountList[uIP_ClassB]++;
+        if (gauIP_ClassBCountList[uIP_ClassB] >= (guI_CT/3))
+        {
+          bScanCheck = true;
+          break;
+        }
+      }
+
+      if (bScanCheck == true)
+        sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") appears to be scanning " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+      else
+        sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") appears to be engaging in excessive usage on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent user account list:\r\n\r\n" +
+                              "   " + gsUsernameList + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n";
+
+      for (uIA = 1; uIA < guI_CT; uIA++)
+      {
+        uIP_ClassB = gauI_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uIP_ClassB >> 24, (uIP_ClassB >> 16) & 0x000000FF, (uIP_ClassB >> 8) & 0x000000FF, uIP_ClassB & 0x000000FF);
+
+        s  = gasI_HostNameList[giIndexSIPA, uIA];
+
+        if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
+          sIP_PacketType = "ICMP";
+        else if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciTCP_PacketType)
+          sIP_PacketType = "TCP";
+        else
+          sIP_PacketType = "UDP";
+
+        bConversationMatch = false;
+
+        for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
+        {
+          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          {
+            bConversationMatch = true;
+            break;
+          }
+        }
+
+        if (bConversationMatch == false)
+        {
+          goMailMessage.Body += "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                                "DIPA " + sDA + " (" + s + ") \r\n" +
+                                "       " + sIP_PacketType +
+                                " SP " + (gauI_ServicePortsList[giIndexSIPA, uIA] >> 16) +
+                                " DP " + (gauI_ServicePortsList[giIndexSIPA, uIA] & 0x00ffff) +
+                                " PR " + gauI_PacketsReceivedList[giIndexSIPA, uIA] +
+                                " PS " + gauI_PacketsSentList[giIndexSIPA, uIA] +
+                                " BR " + gauI_BytesReceivedList[giIndexSIPA, uIA] +
+                                " BS " + gauI_BytesSentList[giIndexSIPA, uIA] +
+                                " ERDTR " + Convert.ToInt32((gauI_BytesReceivedList[giIndexSIPA, uIA]*8)/(gtsDelta.TotalSeconds*1000)) +
+                                " kb/s ESDTR " + Convert.ToInt32((gauI_BytesSentList[giIndexSIPA, uIA]*8)/(gtsDelta.TotalSeconds*1000)) + "kb/s\r\n\r\n";
+        }
+      }
+
+      goMailMessage.Body += "Estimated aggregate receive data transfer rate is " + Convert.ToInt32((gauI_BytesReceivedList[giIndexSIPA, 0]*8)/(gtsDelta.TotalSeconds*1000)) + "kb/s\r\n" +
+                            "Estimated aggregate send data transfer rate is "    + Convert.ToInt32((gauI_BytesSentList[giIndexSIPA, 0]*8)/(gtsDelta.TotalSeconds*1000))     + "kb/s\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageTCPSPOI()
+    {
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "encountered a TCP service port of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n" +
+                              "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                              "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") \r\n" +
+                              "       " + gsIP_PacketType +
+                              " SP " + guSourcePort + " DP " + guDestinationPort +
+                              " PL " + giPacketLength + gsMessageBodyTrailer + "\r\n";
+
+      if (gbTCPSPOI_IPIM == true)
+        goMailMessage.Body += "\r\nPortion of matching data stream follows:\r\n\r\n" + gsPacketBuffer + "\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageUDPSPOI()
+    {
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "encountered a UDP service port of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n" +
+                              "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                              "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") \r\n" +
+                              "       " + gsIP_PacketType +
+                              " SP " + guSourcePort + " DP " + guDestinationPort +
+                              " PL " + giPacketLength + gsMessageBodyTrailer + "\r\n";
+
+      if (gbUDPSPOI_IPIM == true)
+        goMailMessage.Body += "\r\nPortion of matching data stream follows:\r\n\r\n" + gsPacketBuffer + "\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    public void WIPNEMSendMailMessageURLOI()
+    {
+      string sHeadline = gsSourceIPA + " (" + gsSourceHostName + ") " +
+                         "encountered an URL of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").";
+
+      if (gbUsernameListResolved == false) WIPNEMRetrieveUsernameListUsingSIPA();
+
+      goMailMessage.Subject = gsLocalHostName + ": " + sHeadline;
+      goMailMessage.Body    = System.DateTime.Now.ToString() + "\r\n\r\n" +
+                              gsLocalHostName + ": " + sHeadline + "\r\n\r\n" +
+                              "Recent user account list:\r\n\r\n" +
+                              "   " + gsUsernameList + "\r\n\r\n" +
+                              "Recent conversation list follows:\r\n\r\n" +
+                              "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
+                              "DIPA " + gsDestinationIPA + " (" + gsDestinationHostName + ") \r\n" +
+                              "       " + gsIP_PacketType +
+                              " SP " + guSourcePort + " DP " + guDestinationPort +
+                              " PL " + giPacketLength + gsMessageBodyTrailer + "\r\n";
+
+      if (gbURLOI_IPIM == true)
+        goMailMessage.Body += "\r\nPortion of matching data stream follows:\r\n\r\n" + gsPacketBuffer + "\r\n";
+
+      WIPNEMSendSMTPMessage();
+    }
+
+    // Sends goMailMessage, as the WIPNEMSendMailMessage routines set it, through goSmtpClient.
+    // As with the Test button, a failed send does not end the program.
+
+    public void WIPNEMSendSMTPMessage()
+    {
+      try
+      {
+        goSmtpClient.Send(goMailMessage);
+      }
+      catch
+      {
+      }
+    }
+
+    public void WIPNEMShowMessageBoxAboutLE()
+    {
+      MessageBox.Show("WIPNEM Licensed Edition v1.0", "Windows IP Network Event Monitor (Licensed Edition)");
+    }
+
+    public void WIPNEMShowMessageBoxAboutSE()
+    {
+      MessageBox.Show("WIPNEM Shareware Edition v1.0", "Windows IP Network Event Monitor (Shareware Edition)");
     }
   }
 }

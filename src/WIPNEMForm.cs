@@ -409,7 +409,7 @@ namespace WIPNEM {
 		/// its entries are read, or the unmanaged memory stays allocated.
 		/// </summary>
 		[System.Runtime.InteropServices.DllImport("netapi32.dll")]
-		private static extern int NetApiBufferFree(int buffer);
+		private static extern int NetApiBufferFree(System.IntPtr buffer);
 
 		/// <summary>
 		/// CharSet.Auto selects the wide-character entry point on current Windows, so the
