@@ -4,7 +4,8 @@
  * program's raw IP socket - socket(AF_INET, SOCK_RAW, IPPROTO_IP), which Mono passes on as
  * IPPROTO_IPIP - into a packet socket that receives every IPv4 packet of the interface holding
  * the address it is bound to, IP header first as Windows delivers it, and it accepts the
- * IP-level options and the ReceiveAll request (ioctl 0x98000001) on that socket. Every other
+ * IP-level options and the ReceiveAll request (ioctl 0x98000001, which Mono passes as a
+ * sign-extended int) on that socket. Every other
  * call passes through untouched.
  */
 #define _GNU_SOURCE
@@ -97,7 +98,7 @@ int ioctl(int fd, unsigned long request, ...)
     va_start(ap, request);
     arg = va_arg(ap, void *);
     va_end(ap);
-    if (is_capture(fd) && request == SIO_RCVALL)
+    if (is_capture(fd) && (unsigned int)request == SIO_RCVALL)
         return 0;
     return real_ioctl(fd, request, arg);
 }
