@@ -26,9 +26,15 @@
 
 static char capture_fd[MAX_FD];
 
+/* Mono may close a socket without passing through close(), so a marked descriptor counts only
+   while it is still a packet socket. */
 static int is_capture(int fd)
 {
-    return fd >= 0 && fd < MAX_FD && capture_fd[fd];
+    int domain = 0;
+    socklen_t len = sizeof domain;
+
+    return fd >= 0 && fd < MAX_FD && capture_fd[fd] &&
+           getsockopt(fd, SOL_SOCKET, SO_DOMAIN, &domain, &len) == 0 && domain == AF_PACKET;
 }
 
 int socket(int domain, int type, int protocol)
@@ -101,15 +107,4 @@ int ioctl(int fd, unsigned long request, ...)
     if (is_capture(fd) && (unsigned int)request == SIO_RCVALL)
         return 0;
     return real_ioctl(fd, request, arg);
-}
-
-int close(int fd)
-{
-    static int (*real_close)(int);
-
-    if (!real_close)
-        real_close = dlsym(RTLD_NEXT, "close");
-    if (fd >= 0 && fd < MAX_FD)
-        capture_fd[fd] = 0;
-    return real_close(fd);
 }
