@@ -285,7 +285,7 @@ namespace WIPNEM.Tests
             string directory = Directory(kind);
             using (Wipnem wipnem = Wipnem.Start(registry.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)))
             {
-                wipnem.Monitor(settings + ";tb_URLOI=www.xyz.com;tb_IPAOI=127.0.0.9,127.0.0.250");
+                wipnem.Monitor("tb_IPAOI=127.0.0.250;" + settings);
                 wipnem.Set("gsLogFileDirectory", directory);
                 wipnem.Set("gbLogUsingFile", true);
                 wipnem.Form.WIPNEMOpenLogFiles();
