@@ -20,6 +20,10 @@ namespace WIPNEM
     {
       int iI = 0;
 
+      // Capture starts; Stop and Exit clear this.
+
+      gbWIPNEMContinue = true;
+
       WIPNEMParseRuntimeVariables();
 
       // The arrays are sized once the parsed sizes are known.
@@ -39,17 +43,18 @@ namespace WIPNEM
       }
 
       // The packet is needed as text for the keyword and pattern searches and for the data
-      // stream that the logs add when a list's _IPIL flag is on.
+      // stream that the logs add when a list's _IPIL flag is on, and the e-mails when its _IPIM
+      // flag is on.
 
       gbConvertPacketToString = (giSKOI_ListCount > 0) || (gsREOI_1.Length > 0) || (gsREOI_2.Length > 0) || (gsREOI_3.Length > 0) ||
                                 (gbLogUsingFile && (gbCOI_IPIL || gbFCRDOI_IPIL || gbIPAOI_IPIL || gbNOI_IPIL || gbSKOI_IPIL ||
-                                                    gbTCPSPOI_IPIL || gbUDPSPOI_IPIL || gbURLOI_IPIL));
+                                                    gbTCPSPOI_IPIL || gbUDPSPOI_IPIL || gbURLOI_IPIL)) ||
+                                (gbLogUsingEMail && (gbCOI_IPIM || gbFCRDOI_IPIM || gbIPAOI_IPIM || gbNOI_IPIM || gbSKOI_IPIM ||
+                                                     gbTCPSPOI_IPIM || gbUDPSPOI_IPIM || gbURLOI_IPIM));
 
       gaoSocketList   = new Socket[gciSocketListMaximum];
       gabSocketActive = new bool[gciSocketListMaximum];
       giSocketToRead  = 0;
-
-      gbWIPNEMContinue = true;
 
       try
       {
