@@ -153,6 +153,7 @@ namespace WIPNEM.Tests
             new object[] { "UDPSPOI", "tb_UDPSPOI=53,5003", "", "udp 2 9 5003", "encountered a UDP service port of interest (SP " },
             new object[] { "FCRDOI", "tb_FCRDOI=.cz", "", "udp 2 5 5001", "127.0.0.2 (127.0.0.2) encountered a foreign country root domain of interest (.cz)" },
             new object[] { "URLOI", "tb_URLOI=www.xyz.com", "", "udp 2 6 5001", "encountered an URL of interest (www.xyz.com)" },
+            new object[] { "SKOI", "tb_SKOI=secretword", "", "udp 2 9 5001 1 the-secretword", "127.0.0.2 (127.0.0.2) external network () keyword search match for secretword." },
             new object[] { "BoP", "mtb_EPSeT=3;mtb_EPRaT=10", "", "udp 2 9 5001 6", "127.0.0.2 (127.0.0.2) exceeded a byte or packet threshold (PS 3) on an external network ()." },
             new object[] { "BoP", "tb_IN=127.0.0.1,127.0.0.255;mtb_IPSeT=3;mtb_IPRaT=10", "", "udp 2 9 5001 6", "exceeded a byte or packet threshold (PS 3) on an internal network (IN0)." },
             new object[] { "SOU", "mtb_ECT=3", "", "udp 2 9,10,11,12,13 5001", "127.0.0.2 (127.0.0.2) appears to be scanning an external network ()." },
