@@ -120,8 +120,9 @@ namespace WIPNEM
             // reused.
             giIndexSIPA = giE_ConversationListXCount;
             giE_ConversationListXCount++;
-            // The row starts with one destination recorded, in column 1.
-            gaiE_ConversationListYCount[giIndexSIPA] = 1;
+            // The row starts with two used columns: the source in column 0 and its first
+            // destination in column 1.
+            gaiE_ConversationListYCount[giIndexSIPA] = 2;
             gadtE_ConversationList[giIndexSIPA, 0] = System.DateTime.Now;
             gadtE_ConversationList[giIndexSIPA, giIndexDIPA] = System.DateTime.Now;
             gauE_ConversationList[giIndexSIPA, 0] = guSourceIPA;
@@ -142,6 +143,7 @@ namespace WIPNEM
             gauE_PacketsReceivedList[giIndexSIPA, giIndexDIPA] = 0;
             gauE_PacketsSentList[giIndexSIPA, 0] = 0;
             gauE_PacketsSentList[giIndexSIPA, giIndexDIPA] = 0;
+            gauE_PacketMessageList[giIndexSIPA, 0] = 0;
         }
         /// <summary>
         /// This mirrors WIPNEMAddSIPA_E for the internal conversation arrays.
@@ -156,7 +158,7 @@ namespace WIPNEM
             giIndexDIPA = 1;
             giIndexSIPA = giI_ConversationListXCount;
             giI_ConversationListXCount++;
-            gaiI_ConversationListYCount[giIndexSIPA] = 1;
+            gaiI_ConversationListYCount[giIndexSIPA] = 2;
             gadtI_ConversationList[giIndexSIPA, 0] = System.DateTime.Now;
             gadtI_ConversationList[giIndexSIPA, giIndexDIPA] = System.DateTime.Now;
             gauI_ConversationList[giIndexSIPA, 0] = guSourceIPA;
@@ -175,6 +177,7 @@ namespace WIPNEM
             gauI_PacketsReceivedList[giIndexSIPA, giIndexDIPA] = 0;
             gauI_PacketsSentList[giIndexSIPA, 0] = 0;
             gauI_PacketsSentList[giIndexSIPA, giIndexDIPA] = 0;
+            gauI_PacketMessageList[giIndexSIPA, 0] = 0;
         }
 
 

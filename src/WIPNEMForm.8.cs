@@ -426,7 +426,7 @@ namespace WIPNEM
             //conversations, hostname, packets, and bytes lists for this sIPA.  Create a new
             //conversation from this sIPA and the dIPA.  Save packet_type and packet lengths.
 
-            gaiE_ConversationListYCount[giIndexSIPA] = 1;
+            gaiE_ConversationListYCount[giIndexSIPA] = 2;
             giIndexDIPA =1;
             gadtE_ConversationList[giIndexSIPA,0]        = DateTime.Now;
             gadtE_ConversationList[giIndexSIPA,giIndexDIPA] = DateTime.Now;
@@ -481,7 +481,7 @@ namespace WIPNEM
             //conversations, hostname, packets, and bytes lists for this sIPA.  Create a new
             //conversation from this sIPA and the dIPA.  Save packet_type and packet lengths.
 
-            gaiI_ConversationListYCount[giIndexSIPA] = 1;
+            gaiI_ConversationListYCount[giIndexSIPA] = 2;
             giIndexDIPA =1;
             gadtI_ConversationList[giIndexSIPA,0]        = DateTime.Now;
             gadtI_ConversationList[giIndexSIPA,giIndexDIPA] = DateTime.Now;

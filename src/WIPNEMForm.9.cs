@@ -20,7 +20,10 @@ namespace WIPNEM
     {
       int iI = 0;
 
-      // Capture starts; Stop and Exit clear this.
+      // A Start soon after Stop waits for the last run to end; then capture starts, and Stop
+      // and Exit clear this.
+
+      while ((gabSocketActive != null) && gabSocketActive[0]) Thread.Sleep(100);
 
       gbWIPNEMContinue = true;
 
@@ -131,6 +134,11 @@ namespace WIPNEM
       }
       finally
       {
+        // The lists are emptied with this run's sizes, so the next run starts with none.
+
+        WIPNEMResetAll_E();
+        WIPNEMResetAll_I();
+
         for (iI = 0; iI < gciSocketListMaximum; iI++)
         {
           if (gaoSocketList[iI] != null) gaoSocketList[iI].Close();

@@ -200,6 +200,47 @@ namespace WIPNEM.Tests
             }
         }
 
+        [Fact]
+        public void TheReportCapCountsPerSourceNotPerRow()
+        {
+            using (Wipnem wipnem = Wipnem.Start("E_NOIPA=2"))
+            {
+                wipnem.Monitor("mtb_EPSeT=2");
+                Traffic.Send("udp 2 9 5001 12|udp 3,4 9 5001|udp 7 9 5001 8");
+                Assert.True(wipnem.WaitForStatus("WIPNEM End of External Network List"));
+                Assert.True(wipnem.WaitForStatus("(127.0.0.7) exceeded a byte or packet threshold"), string.Join("\n", wipnem.Status));
+            }
+        }
+
+        [Fact]
+        public void ANewSourceKeepsEveryPeerInItsRow()
+        {
+            using (Wipnem wipnem = Wipnem.Start())
+            {
+                wipnem.Monitor("mtb_ECT=3");
+                Traffic.Send("udp 2 9,10,11 5001");
+                Assert.True(wipnem.WaitForStatus("appears to be scanning an external network"), string.Join("\n", wipnem.Status));
+                Assert.Contains(wipnem.Status, line => line.Contains("DIPA 127.0.0.9 (127.0.0.9)"));
+                Assert.Contains(wipnem.Status, line => line.Contains("DIPA 127.0.0.10 (127.0.0.10)"));
+            }
+        }
+
+        [Fact]
+        public void ASecondStartBeginsWithEmptyLists()
+        {
+            using (Wipnem wipnem = Wipnem.Start("E_NOIPA=2"))
+            {
+                wipnem.Monitor("");
+                Traffic.Send("udp 2,3 9 5001");
+                Assert.True(wipnem.WaitFor(() => wipnem.Get<int>("giE_ConversationListXCount") == 2));
+                wipnem.Click("b_Stop");
+                Assert.True(wipnem.WaitFor(() => !wipnem.Monitoring, 1500));
+                wipnem.Monitor("");
+                Traffic.Send("udp 4,5 9 5001");
+                Assert.False(wipnem.WaitForStatus("End of External Network List", 1500), string.Join("\n", wipnem.Status));
+            }
+        }
+
         // what is ignored; the traffic it silences; traffic that is still reported
         [Theory]
         [InlineData("tb_IPATI=127.0.0.1,127.0.0.9", "udp 2 9 5001", "udp 2 10 6000")]
@@ -227,9 +268,9 @@ namespace WIPNEM.Tests
             using (Wipnem wipnem = Wipnem.Start())
             {
                 wipnem.Monitor("mtb_ECT=3;tb_URLTI=www.xyz.com");
-                Traffic.Send("udp 2 9,6,10,11,12 5001");
+                Traffic.Send("udp 2 9,6,10 5001");
                 Assert.True(wipnem.WaitForStatus("appears to be scanning"));
-                Assert.Contains(wipnem.Status, line => line.Contains("DIPA 127.0.0.10 (127.0.0.10)"));
+                Assert.Contains(wipnem.Status, line => line.Contains("DIPA 127.0.0.9 (127.0.0.9)"));
                 Assert.DoesNotContain(wipnem.Status, line => line.Contains("www.xyz.com"));
             }
         }
