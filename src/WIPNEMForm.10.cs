@@ -633,8 +633,8 @@ namespace WIPNEM
             Close();
         }
         /// <summary>
-        /// Stops the worker, closes the log files and returns to the settings view. Only controls
-        /// allowed by the current license state are re-enabled.
+        /// Stops the worker, which closes the log files as it ends, and returns to the settings
+        /// view. Only controls allowed by the current license state are re-enabled.
         /// </summary>
         private void b_Stop_Click(object sender, EventArgs e)
         {
@@ -642,8 +642,6 @@ namespace WIPNEM
             {
                 gbWIPNEMContinue = false;
                 goThread.Interrupt();
-                // Log files are closed only when a run was actually active.
-                WIPNEMCloseLogFiles();
             }
             if (lb_Status.Visible)
             {

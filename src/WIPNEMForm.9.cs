@@ -139,6 +139,10 @@ namespace WIPNEM
         WIPNEMResetAll_E();
         WIPNEMResetAll_I();
 
+        // The day logs opened as this run began are closed as it ends, after its last report.
+
+        WIPNEMCloseLogFiles();
+
         for (iI = 0; iI < gciSocketListMaximum; iI++)
         {
           if (gaoSocketList[iI] != null) gaoSocketList[iI].Close();

@@ -335,6 +335,7 @@ namespace WIPNEM.Tests
                 Assert.True(wipnem.WaitForStatus(headline));
                 wipnem.Pump(300);
                 wipnem.Click("b_Stop");
+                Assert.True(wipnem.WaitFor(() => !wipnem.Monitoring));
                 DateTime now = DateTime.Now;
                 string log = File.ReadAllText(Path.Combine(directory, now.Month + "-" + now.Day + "-" + now.Year + Logs[kind]));
                 Assert.Contains(Dns.GetHostName() + ": ", log);
@@ -350,23 +351,63 @@ namespace WIPNEM.Tests
             }
         }
 
+        /// <summary>Monitors with the day logs in the directory and sends one packet that carries the keyword.</summary>
+        private static Wipnem SendKeyword(string directory, string settings)
+        {
+            Wipnem wipnem = Wipnem.Start();
+            wipnem.Type("tb_SKOI=secretword;" + settings);
+            wipnem.Monitor("");
+            wipnem.Set("gsLogFileDirectory", directory);
+            wipnem.Set("gbLogUsingFile", true);
+            wipnem.Form.WIPNEMOpenLogFiles();
+            Traffic.Send("udp 2 9 5001 1 the-secretword");
+            return wipnem;
+        }
+
+        private static string SKOILog(string directory)
+        {
+            return File.ReadAllText(System.IO.Directory.GetFiles(directory, "*-SKOI.log").Single());
+        }
+
         [Fact]
         public void TheDataStreamIsLoggedWhenItsListAsksForIt()
         {
             string directory = Directory("stream");
-            using (Wipnem wipnem = Wipnem.Start())
+            using (Wipnem wipnem = SendKeyword(directory, "cb_SKOI=Y"))
             {
-                wipnem.Type("tb_SKOI=secretword;cb_SKOI=Y");
-                wipnem.Monitor("");
-                wipnem.Set("gsLogFileDirectory", directory);
-                wipnem.Set("gbLogUsingFile", true);
-                wipnem.Form.WIPNEMOpenLogFiles();
-                Traffic.Send("udp 2 9 5001 1 the-secretword");
                 Assert.True(wipnem.WaitForStatus("keyword search match for secretword."));
                 wipnem.Click("b_Stop");
-                string log = File.ReadAllText(System.IO.Directory.GetFiles(directory, "*-SKOI.log").Single());
+                Assert.True(wipnem.WaitFor(() => !wipnem.Monitoring));
+                string log = SKOILog(directory);
                 Assert.Contains("Portion of matching data stream follows:", log);
                 Assert.Contains("the-secretword", log);
+            }
+        }
+
+        [Fact]
+        public void StopDuringAReportKeepsTheProgramAndTheReport()
+        {
+            string directory = Directory("stop");
+            using (Wipnem wipnem = SendKeyword(directory, ""))
+            {
+                // No messages are pumped, so the capture thread waits at its status line.
+                System.Threading.Thread.Sleep(500);
+                wipnem.Click("b_Stop");
+                Assert.True(wipnem.WaitFor(() => !wipnem.Monitoring));
+                Assert.Contains("keyword search match for secretword.", SKOILog(directory));
+            }
+        }
+
+        [Fact]
+        public void ExitWhileMonitoringKeepsEveryReport()
+        {
+            string directory = Directory("exit");
+            using (Wipnem wipnem = SendKeyword(directory, ""))
+            {
+                Assert.True(wipnem.WaitForStatus("keyword search match for secretword."));
+                wipnem.Click("b_Exit");
+                Assert.True(wipnem.WaitFor(() => !wipnem.Monitoring));
+                Assert.Contains("keyword search match for secretword.", SKOILog(directory));
             }
         }
 
