@@ -183,7 +183,8 @@ namespace WIPNEM.Tests
                 Traffic.Send("udp 2 9 5001");
                 Assert.True(wipnem.WaitForStatus("encountered a conversation of interest"));
                 string user = Environment.UserName;
-                Assert.Contains("   " + user + " (S), " + user + " (D)", wipnem.Status);
+                string users = "   " + user + " (S), " + user + " (D)";
+                Assert.True(wipnem.WaitFor(() => wipnem.Status.Contains(users)), string.Join("\n", wipnem.Status));
             }
         }
 
@@ -194,9 +195,10 @@ namespace WIPNEM.Tests
             {
                 wipnem.Monitor("mtb_EPSeT=1");
                 Traffic.Send("udp 2 9 5001 9|udp 2 10 6000");
-                Assert.True(wipnem.WaitForStatus("(127.0.0.2) exceeded a byte or packet threshold"));
+                Func<int> reports = () => wipnem.Status.Count(line => line.Contains("(127.0.0.2) exceeded a byte or packet threshold"));
+                Assert.True(wipnem.WaitFor(() => reports() >= 3), string.Join("\n", wipnem.Status));
                 wipnem.Pump(1000);
-                Assert.Equal(3, wipnem.Status.Count(line => line.Contains("(127.0.0.2) exceeded a byte or packet threshold")));
+                Assert.Equal(3, reports());
             }
         }
 
@@ -220,8 +222,8 @@ namespace WIPNEM.Tests
                 wipnem.Monitor("mtb_ECT=3");
                 Traffic.Send("udp 2 9,10,11 5001");
                 Assert.True(wipnem.WaitForStatus("appears to be scanning an external network"), string.Join("\n", wipnem.Status));
-                Assert.Contains(wipnem.Status, line => line.Contains("DIPA 127.0.0.9 (127.0.0.9)"));
-                Assert.Contains(wipnem.Status, line => line.Contains("DIPA 127.0.0.10 (127.0.0.10)"));
+                Assert.True(wipnem.WaitForStatus("DIPA 127.0.0.9 (127.0.0.9)"), string.Join("\n", wipnem.Status));
+                Assert.True(wipnem.WaitForStatus("DIPA 127.0.0.10 (127.0.0.10)"), string.Join("\n", wipnem.Status));
             }
         }
 
@@ -270,7 +272,8 @@ namespace WIPNEM.Tests
                 wipnem.Monitor("mtb_ECT=3;tb_URLTI=www.xyz.com");
                 Traffic.Send("udp 2 9,6,10 5001");
                 Assert.True(wipnem.WaitForStatus("appears to be scanning"));
-                Assert.Contains(wipnem.Status, line => line.Contains("DIPA 127.0.0.9 (127.0.0.9)"));
+                Assert.True(wipnem.WaitForStatus("DIPA 127.0.0.9 (127.0.0.9)"), string.Join("\n", wipnem.Status));
+                Assert.True(wipnem.WaitForStatus("Estimated aggregate send data transfer rate"), string.Join("\n", wipnem.Status));
                 Assert.DoesNotContain(wipnem.Status, line => line.Contains("www.xyz.com"));
             }
         }
