@@ -758,19 +758,21 @@ namespace WIPNEM
             gsMailServer = tb_MS.Text;
             try
             {
-                // Invalid addresses and SMTP failures are all swallowed, so a failed test shows no
-                // message.
+                // An invalid address or an SMTP failure is shown in a message box.
                 MailAddress MATo = new MailAddress(tb_T.Text);
                 // The sender address is always WIPNEM at the local host name.
                 MailAddress MAFrom = new MailAddress("WIPNEM@" + gsLocalHostName);
-                MailMessage Email = new MailMessage(MAFrom, MATo);
-                SmtpClient SMTP = new SmtpClient(tb_MS.Text);
-                Email.Subject = "Test message from WIPNEM";
-                Email.Body = "Test message from WIPNEM";
-                SMTP.Send(Email);
+                using (MailMessage Email = new MailMessage(MAFrom, MATo))
+                using (SmtpClient SMTP = new SmtpClient(tb_MS.Text))
+                {
+                    Email.Subject = "Test message from WIPNEM";
+                    Email.Body = "Test message from WIPNEM";
+                    SMTP.Send(Email);
+                }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "WIPNEM Test message");
             }
         }
         private void b_Status_Click(object sender, EventArgs e)

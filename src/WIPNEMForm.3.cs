@@ -275,10 +275,10 @@ namespace WIPNEM
             giLIPATU_ListCount = 0;
             foreach (IPAddress ipAddress in ipHostEntry.AddressList)
             {
-                gasLIPATU_List[giLIPATU_ListCount] = ipAddress.ToString();
-                // The count stops at 9.
+                // The count stops at 9, and later addresses are left out.
                 if (giLIPATU_ListCount < 9)
                 {
+                    gasLIPATU_List[giLIPATU_ListCount] = ipAddress.ToString();
                     giLIPATU_ListCount++;
                 }
             }

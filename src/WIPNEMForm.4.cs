@@ -36,9 +36,9 @@ namespace WIPNEM
             // bytes over 10 seconds gives 10,000,000 / 10,000 = 1000 kb/s. Convert.ToUInt32 rounds
             // to the nearest integer and throws OverflowException if the quotient exceeds UInt32
             // range or is not finite, as when no time has elapsed.
-            luExchangeDataTransferRateInbound = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
+            luExchangeDataTransferRateInbound = Convert.ToUInt32((8L * gauE_BytesReceivedList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
 
-            luExchangeDataTransferRateOutbound = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
+            luExchangeDataTransferRateOutbound = Convert.ToUInt32((8L * gauE_BytesSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
 
             // Packet counts are divided by the seconds alone, so the value compared with guE_PRaT
             // is packets per second.
@@ -154,9 +154,9 @@ namespace WIPNEM
                         luBytesReceived = gauE_BytesReceivedList[giIndexSIPA, i];
                         luBytesSent = gauE_BytesSentList[giIndexSIPA, i];
 
-                        luDataTransferRateInbound = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
+                        luDataTransferRateInbound = Convert.ToUInt32((8L * gauE_BytesReceivedList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
 
-                        luDataTransferRateOutbound = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
+                        luDataTransferRateOutbound = Convert.ToUInt32((8L * gauE_BytesSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
 
                         luPacketsReceived = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, i] / ltsDuration.TotalSeconds);
 
@@ -213,9 +213,9 @@ namespace WIPNEM
             // in this report.
             ltsDuration = DateTime.Now - gadtI_ConversationList[giIndexSIPA, 0];
 
-            luExchangeDataTransferRateInbound = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
+            luExchangeDataTransferRateInbound = Convert.ToUInt32((8L * gauI_BytesReceivedList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
 
-            luExchangeDataTransferRateOutbound = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
+            luExchangeDataTransferRateOutbound = Convert.ToUInt32((8L * gauI_BytesSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000));
 
             luPacketsReceived = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, 0] / ltsDuration.TotalSeconds);
 
@@ -316,9 +316,9 @@ namespace WIPNEM
                         luBytesReceived = gauI_BytesReceivedList[giIndexSIPA, i];
                         luBytesSent = gauI_BytesSentList[giIndexSIPA, i];
 
-                        luDataTransferRateInbound = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
+                        luDataTransferRateInbound = Convert.ToUInt32((8L * gauI_BytesReceivedList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
 
-                        luDataTransferRateOutbound = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
+                        luDataTransferRateOutbound = Convert.ToUInt32((8L * gauI_BytesSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000));
 
                         luPacketsReceived = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, i] / ltsDuration.TotalSeconds);
 
@@ -633,7 +633,7 @@ namespace WIPNEM
 
                     // Unlike the threshold reports, these rates use Convert.ToInt32, so a value
                     // above Int32.MaxValue throws. A zero elapsed time also throws here.
-                    WIPNEMDisplayStatusMessage("       " + lsIP_PacketType + " SP " + (gauE_ServicePortsList[giIndexSIPA, i] >> 16) + " DP " + (gauE_ServicePortsList[giIndexSIPA, i] & 0x0000FFFF) + " PR " + gauE_PacketsReceivedList[giIndexSIPA, i] + " PS " + gauE_PacketsSentList[giIndexSIPA, i] + " BR " + gauE_BytesReceivedList[giIndexSIPA, i] + " BS " + gauE_BytesSentList[giIndexSIPA, i] + " ERDTR " + Convert.ToInt32((8 * gauE_BytesReceivedList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000)) + " kb/s  ESDTR " + Convert.ToInt32((8 * gauE_BytesSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000)) + "kb/s ");
+                    WIPNEMDisplayStatusMessage("       " + lsIP_PacketType + " SP " + (gauE_ServicePortsList[giIndexSIPA, i] >> 16) + " DP " + (gauE_ServicePortsList[giIndexSIPA, i] & 0x0000FFFF) + " PR " + gauE_PacketsReceivedList[giIndexSIPA, i] + " PS " + gauE_PacketsSentList[giIndexSIPA, i] + " BR " + gauE_BytesReceivedList[giIndexSIPA, i] + " BS " + gauE_BytesSentList[giIndexSIPA, i] + " ERDTR " + Convert.ToInt32((8L * gauE_BytesReceivedList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000)) + " kb/s  ESDTR " + Convert.ToInt32((8L * gauE_BytesSentList[giIndexSIPA, i]) / (ltsDuration.TotalSeconds * 1000)) + "kb/s ");
 
                     WIPNEMDisplayStatusMessage(" ");
                 }
@@ -642,9 +642,9 @@ namespace WIPNEM
             WIPNEMDisplayStatusMessage(" ");
 
             // The aggregate rates come from entry 0 over the same window.
-            WIPNEMDisplayStatusMessage("Estimated aggregate receive data transfer rate is " + Convert.ToInt32((8 * gauE_BytesReceivedList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000)) + "kb/s");
+            WIPNEMDisplayStatusMessage("Estimated aggregate receive data transfer rate is " + Convert.ToInt32((8L * gauE_BytesReceivedList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000)) + "kb/s");
 
-            WIPNEMDisplayStatusMessage("Estimated aggregate send data transfer rate is " + Convert.ToInt32((8 * gauE_BytesSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000)) + "kb/s");
+            WIPNEMDisplayStatusMessage("Estimated aggregate send data transfer rate is " + Convert.ToInt32((8L * gauE_BytesSentList[giIndexSIPA, 0]) / (ltsDuration.TotalSeconds * 1000)) + "kb/s");
 
             WIPNEMDisplayStatusMessage(" ");
         }

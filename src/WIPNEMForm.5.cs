@@ -118,14 +118,14 @@ namespace WIPNEM
 					// lower 16 bits hold the destination port. The rate is bytes * 8 / (seconds *
 					// 1000), in kilobits per second; e.g. 1,250,000 bytes over 10 s gives 1000
 					// kb/s.
-					WIPNEMDisplayStatusMessage("       " + sConversationProtocol +" SP " + (gauI_ServicePortsList[giIndexSIPA,li_Index]>>16) + " DP " + (gauI_ServicePortsList[giIndexSIPA,li_Index]&65535) + " PR " + gauI_PacketsReceivedList[giIndexSIPA,li_Index] + " PS " + gauI_PacketsSentList[giIndexSIPA,li_Index] + " BR " + gauI_BytesReceivedList[giIndexSIPA,li_Index] + " BS " + gauI_BytesSentList[giIndexSIPA,li_Index] + " ERDTR " + System.Convert.ToInt32(8*gauI_BytesReceivedList[giIndexSIPA,li_Index]/((ts.TotalSeconds)*1000)) + " kb/s  ESDTR " + System.Convert.ToInt32(8*gauI_BytesSentList[giIndexSIPA,li_Index]/((ts.TotalSeconds)*1000))+"kb/s ");
+					WIPNEMDisplayStatusMessage("       " + sConversationProtocol +" SP " + (gauI_ServicePortsList[giIndexSIPA,li_Index]>>16) + " DP " + (gauI_ServicePortsList[giIndexSIPA,li_Index]&65535) + " PR " + gauI_PacketsReceivedList[giIndexSIPA,li_Index] + " PS " + gauI_PacketsSentList[giIndexSIPA,li_Index] + " BR " + gauI_BytesReceivedList[giIndexSIPA,li_Index] + " BS " + gauI_BytesSentList[giIndexSIPA,li_Index] + " ERDTR " + System.Convert.ToInt32(8L*gauI_BytesReceivedList[giIndexSIPA,li_Index]/((ts.TotalSeconds)*1000)) + " kb/s  ESDTR " + System.Convert.ToInt32(8L*gauI_BytesSentList[giIndexSIPA,li_Index]/((ts.TotalSeconds)*1000))+"kb/s ");
 					WIPNEMDisplayStatusMessage(" ");
 				}
 			}
 			WIPNEMDisplayStatusMessage(" ");
 			// Aggregate rates use column 0's byte totals and the same elapsed time.
-			WIPNEMDisplayStatusMessage("Estimated aggregate receive data transfer rate is " + System.Convert.ToInt32(8*gauI_BytesReceivedList[giIndexSIPA,0]/((ts.TotalSeconds)*1000)) + "kb/s");
-			WIPNEMDisplayStatusMessage("Estimated aggregate send data transfer rate is " + System.Convert.ToInt32(8*gauI_BytesSentList[giIndexSIPA,0]/ ((ts.TotalSeconds)*1000)) + "kb/s");
+			WIPNEMDisplayStatusMessage("Estimated aggregate receive data transfer rate is " + System.Convert.ToInt32(8L*gauI_BytesReceivedList[giIndexSIPA,0]/((ts.TotalSeconds)*1000)) + "kb/s");
+			WIPNEMDisplayStatusMessage("Estimated aggregate send data transfer rate is " + System.Convert.ToInt32(8L*gauI_BytesSentList[giIndexSIPA,0]/ ((ts.TotalSeconds)*1000)) + "kb/s");
 			WIPNEMDisplayStatusMessage(" ");
 		}
 
@@ -250,7 +250,7 @@ namespace WIPNEM
 				}
 				if(giTCPSPOI_Count>0)
 				{
-					sLogFileName=DT_Now.Month + "-" + DT_Now.Day + "-" + DT_Now.Year + "-TCPSOPC.log";
+					sLogFileName=DT_Now.Month + "-" + DT_Now.Day + "-" + DT_Now.Year + "-TCPSPOI.log";
 					gswTCPSPOI_LogFile=new StreamWriter(gsLogFileDirectory + "\\" + sLogFileName,true);
 				}
 				if(giUDPSPOI_Count>0)

@@ -816,13 +816,13 @@ namespace WIPNEM
 						// skips it.
 						if (sSubStr.IndexOf("-") > 0)
 						{
-							iPortNo1=0;
+							iPortNo1=-1;
 							iPortNo2=0;
 							// Of the parts split on '-', the first fills iPortNo1 and every later
 							// part overwrites iPortNo2.
 							foreach (string sPortNo in sSubStr.Split(new Char[] {'-'}))
 							{
-								if (iPortNo1 == 0)
+								if (iPortNo1 == -1)
 								{
 									iPortNo1 = System.Convert.ToInt32(sPortNo);
 								}
@@ -831,7 +831,7 @@ namespace WIPNEM
 									iPortNo2 = System.Convert.ToInt32(sPortNo);
 								}
 							}
-							if(iPortNo1 > -1 && iPortNo1 < 65535 && iPortNo2 > -1 && iPortNo2 < 65535)
+							if(iPortNo1 > -1 && iPortNo1 < 65536 && iPortNo2 > -1 && iPortNo2 < 65536)
 							{
 								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
@@ -902,11 +902,11 @@ namespace WIPNEM
 					{
 						if (sSubStr.IndexOf("-") > 0)
 						{
-							iPortNo1=0;
+							iPortNo1=-1;
 							iPortNo2=0;
 							foreach (string sPortNo in sSubStr.Split(new Char[] {'-'}))
 							{
-								if (iPortNo1 == 0)
+								if (iPortNo1 == -1)
 								{
 									iPortNo1 = System.Convert.ToInt32(sPortNo);
 								}
@@ -915,7 +915,7 @@ namespace WIPNEM
 									iPortNo2 = System.Convert.ToInt32(sPortNo);
 								}
 							}
-							if(iPortNo1 > -1 && iPortNo1 < 65535 && iPortNo2 > -1 && iPortNo2 < 65535)
+							if(iPortNo1 > -1 && iPortNo1 < 65536 && iPortNo2 > -1 && iPortNo2 < 65536)
 							{
 								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
@@ -960,11 +960,11 @@ namespace WIPNEM
 					{
 						if (sSubStr.IndexOf("-") > 0)
 						{
-							iPortNo1=0;
+							iPortNo1=-1;
 							iPortNo2=0;
 							foreach (string sPortNo in sSubStr.Split(new Char[] {'-'}))
 							{
-								if (iPortNo1 == 0)
+								if (iPortNo1 == -1)
 								{
 									iPortNo1 = System.Convert.ToInt32(sPortNo);
 								}
@@ -973,7 +973,7 @@ namespace WIPNEM
 									iPortNo2 = System.Convert.ToInt32(sPortNo);
 								}
 							}
-							if(iPortNo1 > -1 && iPortNo1 < 65535 && iPortNo2 > -1 && iPortNo2 < 65535)
+							if(iPortNo1 > -1 && iPortNo1 < 65536 && iPortNo2 > -1 && iPortNo2 < 65536)
 							{
 								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
@@ -1040,11 +1040,11 @@ namespace WIPNEM
 					{
 						if (sSubStr.IndexOf("-") > 0)
 						{
-							iPortNo1=0;
+							iPortNo1=-1;
 							iPortNo2=0;
 							foreach (string sPortNo in sSubStr.Split(new Char[] {'-'}))
 							{
-								if (iPortNo1 == 0)
+								if (iPortNo1 == -1)
 								{
 									iPortNo1 = System.Convert.ToInt32(sPortNo);
 								}
@@ -1053,7 +1053,7 @@ namespace WIPNEM
 									iPortNo2 = System.Convert.ToInt32(sPortNo);
 								}
 							}
-							if(iPortNo1 > -1 && iPortNo1 < 65535 && iPortNo2 > -1 && iPortNo2 < 65535)
+							if(iPortNo1 > -1 && iPortNo1 < 65536 && iPortNo2 > -1 && iPortNo2 < 65536)
 							{
 								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{

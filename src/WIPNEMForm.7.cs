@@ -373,8 +373,9 @@ namespace WIPNEM
 					{
 						// This is a suffix test on the first occurrence. For host "a.example.com"
 						// (13 characters) and entry "example.com" (11 characters), the limit is
-						// 13-11-1=1, and IndexOf returns 2, so it matches.
-						if ((gsSourceHostName.IndexOf(gasFCRDOI_List[i]) > (gsSourceHostName.Length - gasFCRDOI_List[i].Length - 1)) || (gsDestinationHostName.IndexOf(gasFCRDOI_List[i]) > (gsDestinationHostName.Length - gasFCRDOI_List[i].Length - 1)))
+						// 13-11-1=1, and IndexOf returns 2, so it matches. A host name shorter than
+						// the entry gets the limit -1, which the not-found -1 does not exceed.
+						if ((gsSourceHostName.IndexOf(gasFCRDOI_List[i]) > (Math.Max(gsSourceHostName.Length - gasFCRDOI_List[i].Length, 0) - 1)) || (gsDestinationHostName.IndexOf(gasFCRDOI_List[i]) > (Math.Max(gsDestinationHostName.Length - gasFCRDOI_List[i].Length, 0) - 1)))
 						{							
 							gsMessageEventInfo = gasFCRDOI_List[i];
 							

@@ -546,12 +546,12 @@ namespace WIPNEM
             if(skey == null)                                          //if key is null (does not exist)
               {
                  skey  = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\",true);     //get pointer to open Software key
-                 skey.CreateSubKey("WIPNEM");                                     //try to create "WIPNEM\" under SOFTWARE
+                 skey.CreateSubKey("WIPNEM").Close();                             //try to create "WIPNEM\" under SOFTWARE
                  skey.Close();                                                    //close this pointer skey
                  skey    = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WIPNEM",true); //get point to this key, opensubkey
                  if(skey != null)                                                    //if we have a pointer create subkey "parameters"
                    {
-                      skey.CreateSubKey("Parameters");
+                      skey.CreateSubKey("Parameters").Close();
                       skey.Close();                                                //and close the pointer again.
                    } //end if                                                   //endif
               }                                                //endif
@@ -559,16 +559,19 @@ namespace WIPNEM
               {
                  // The key exists but Parameters may not. That case is handled separately, so a
                  // half-created key is repaired.
+                 skey.Close();                                           //close the WIPNEM pointer first
                  skey  = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WIPNEM\Parameters\",true);          //variables exist so get pointer
                  if(skey == null)                                        //failed to get pointer to WIPNEM "variables key
                    {
                      skey  = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WIPNEM",true);     //open subkey
                      if(skey != null)
                         {
-                           skey.CreateSubKey("Parameters");               //create sub key "parameters"
+                           skey.CreateSubKey("Parameters").Close();       //create sub key "parameters"
                            skey.Close();                                  //and close pointer skye
                         } //endif
                    } //endif
+                 else
+                   { skey.Close(); }                                     //Parameters exists: close its pointer
                }//endif
 
             // This is opened again after creation. If it is still missing, every setting keeps its
@@ -774,6 +777,7 @@ namespace WIPNEM
                              } //endif
 
                        //perform manditory buffer deallocation
+                       if(result == ERROR_MORE_DATA) { NetApiBufferFree(bufferStart); }  //each earlier batch
                        } while (result == ERROR_MORE_DATA);              //end do
                     // The buffer returned by NetWkstaUserEnum must be released with
                     // NetApiBufferFree.
@@ -848,6 +852,7 @@ namespace WIPNEM
                               } //endif
 
                         //perform manditory buffer deallocation
+                        if(result == ERROR_MORE_DATA) { NetApiBufferFree(bufferStart); }  //each earlier batch
                         } while (result == ERROR_MORE_DATA);             //end do
                      NetApiBufferFree(bufferStart);  //clean up
 

@@ -172,8 +172,8 @@ namespace WIPNEM
 
       TimeSpan tsDuration = System.DateTime.Now - gadtE_ConversationList[giIndexSIPA, 0];
 
-      uint uERDTR = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
-      uint uESDTR = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uERDTR = Convert.ToUInt32((8L * gauE_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uESDTR = Convert.ToUInt32((8L * gauE_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
 
       uPR = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
       uPS = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
@@ -231,8 +231,8 @@ namespace WIPNEM
           }
         }
 
-        uint uRDTR = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
-        uint uSDTR = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uRDTR = Convert.ToUInt32((8L * gauE_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uSDTR = Convert.ToUInt32((8L * gauE_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
 
         uPR = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
         uPS = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
@@ -282,8 +282,8 @@ namespace WIPNEM
 
       TimeSpan tsDuration = System.DateTime.Now - gadtI_ConversationList[giIndexSIPA, 0];
 
-      uint uERDTR = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
-      uint uESDTR = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uERDTR = Convert.ToUInt32((8L * gauI_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uESDTR = Convert.ToUInt32((8L * gauI_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
 
       uPR = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
       uPS = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
@@ -341,8 +341,8 @@ namespace WIPNEM
           }
         }
 
-        uint uRDTR = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
-        uint uSDTR = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uRDTR = Convert.ToUInt32((8L * gauI_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uSDTR = Convert.ToUInt32((8L * gauI_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
 
         uPR = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
         uPS = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
@@ -1097,7 +1097,7 @@ namespace WIPNEM
       if (rkRP == null)
       {
         rkRP = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\", true);
-        rkRP.CreateSubKey("WIPNEM");
+        rkRP.CreateSubKey("WIPNEM").Close();
 
         rkRP.Close();
 
@@ -1106,7 +1106,7 @@ namespace WIPNEM
 
         if (rkRP != null)
         {
-          rkRP.CreateSubKey("Parameters");
+          rkRP.CreateSubKey("Parameters").Close();
 
           rkRP.Close();
         }
@@ -1114,6 +1114,8 @@ namespace WIPNEM
       else
       {
         // When WIPNEM exists but Parameters is missing, only Parameters is created.
+        rkRP.Close();
+
         rkRP = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\WIPNEM\\Parameters\\", true);
 
         if (rkRP == null)
@@ -1122,10 +1124,14 @@ namespace WIPNEM
 
           if (rkRP != null)
           {
-            rkRP.CreateSubKey("Parameters");
+            rkRP.CreateSubKey("Parameters").Close();
 
             rkRP.Close();
           }
+        }
+        else
+        {
+          rkRP.Close();
         }
       }
 
@@ -1331,8 +1337,8 @@ namespace WIPNEM
 
       TimeSpan tsDuration = System.DateTime.Now - gadtE_ConversationList[giIndexSIPA, 0];
 
-      uint uERDTR = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
-      uint uESDTR = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uERDTR = Convert.ToUInt32((8L * gauE_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uESDTR = Convert.ToUInt32((8L * gauE_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
 
       uPR = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
       uPS = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
@@ -1378,8 +1384,8 @@ namespace WIPNEM
           }
         }
 
-        uint uRDTR = Convert.ToUInt32((8 * gauE_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
-        uint uSDTR = Convert.ToUInt32((8 * gauE_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uRDTR = Convert.ToUInt32((8L * gauE_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uSDTR = Convert.ToUInt32((8L * gauE_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
 
         uPR = Convert.ToUInt32(gauE_PacketsReceivedList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
         uPS = Convert.ToUInt32(gauE_PacketsSentList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
@@ -1421,8 +1427,8 @@ namespace WIPNEM
 
       TimeSpan tsDuration = System.DateTime.Now - gadtI_ConversationList[giIndexSIPA, 0];
 
-      uint uERDTR = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
-      uint uESDTR = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uERDTR = Convert.ToUInt32((8L * gauI_BytesReceivedList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
+      uint uESDTR = Convert.ToUInt32((8L * gauI_BytesSentList[giIndexSIPA, 0]) / (tsDuration.TotalSeconds * 1000));
 
       uPR = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
       uPS = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, 0] / tsDuration.TotalSeconds);
@@ -1468,8 +1474,8 @@ namespace WIPNEM
           }
         }
 
-        uint uRDTR = Convert.ToUInt32((8 * gauI_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
-        uint uSDTR = Convert.ToUInt32((8 * gauI_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uRDTR = Convert.ToUInt32((8L * gauI_BytesReceivedList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
+        uint uSDTR = Convert.ToUInt32((8L * gauI_BytesSentList[giIndexSIPA, uIA]) / (tsDuration.TotalSeconds * 1000));
 
         uPR = Convert.ToUInt32(gauI_PacketsReceivedList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);
         uPS = Convert.ToUInt32(gauI_PacketsSentList[giIndexSIPA, uIA] / tsDuration.TotalSeconds);

@@ -23,7 +23,7 @@ namespace WIPNEM {
 		/// Status that signals a partial result. The buffer still holds valid entries and still has
 		/// to be freed, and the enumeration goes on with the returned resume handle.
 		/// </summary>
-		private const int ERROR_MORE_DATA = 564;
+		private const int ERROR_MORE_DATA = 234;
 
 		// Packet Types (ICMP = 1, TCP = 6 or UDP = 17)
 		private const int gciICMP_PacketType = 1;

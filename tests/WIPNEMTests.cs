@@ -35,6 +35,19 @@ namespace WIPNEM.Tests
         }
 
         [Fact]
+        public void AHostWithTenAddressesOffersTheFirstNine()
+        {
+            using (Wipnem wipnem = Wipnem.Start())
+            {
+                ComboBox addresses = (ComboBox)wipnem["cb_LocalIPAs"];
+                int offered = addresses.Items.Count;
+                wipnem.Set("gsLocalHostName", "tenfold.wipnem.test");
+                wipnem.Form.WIPNEMBuildLIPATUList();
+                Assert.Equal(offered + 9, addresses.Items.Count);
+            }
+        }
+
+        [Fact]
         public void StatusAndControlToggleBetweenTheSettingsAndTheStatusList()
         {
             using (Wipnem wipnem = Wipnem.Start())
@@ -203,6 +216,22 @@ namespace WIPNEM.Tests
         }
 
         [Fact]
+        public void ByteRatesAboveFourGigabitsAWindowAreReported()
+        {
+            using (Wipnem wipnem = Wipnem.Start())
+            {
+                wipnem.Monitor("mtb_EBReT=536870912;mtb_EBRaT=100000;mtb_EPRaT=1000000");
+                Traffic.Send("udp 2 9 5001");
+                Assert.True(wipnem.WaitFor(() => wipnem.Get<int>("giE_ConversationListXCount") == 1));
+                wipnem.Pump(200);
+                // 512 MB received so far: eight times that no longer fits in 32 bits.
+                wipnem.Get<uint[,]>("gauE_BytesReceivedList")[0, 0] = 536870912;
+                Traffic.Send("udp 2 9 5001");
+                Assert.True(wipnem.WaitForStatus("exceeded a byte or packet threshold (BR 536870912)"), string.Join("\n", wipnem.Status));
+            }
+        }
+
+        [Fact]
         public void TheReportCapCountsPerSourceNotPerRow()
         {
             using (Wipnem wipnem = Wipnem.Start("E_NOIPA=2"))
@@ -250,6 +279,8 @@ namespace WIPNEM.Tests
         [InlineData("tb_NTI=127.0.0.8,127.0.0.9", "udp 2 9 5001", "udp 2 10 6000")]
         [InlineData("tb_TCPSPTI=4990-5001", "tcp 2 9 5001", "tcp 2 10 5002")]
         [InlineData("tb_UDPSPTI=5001", "udp 2 9 5001", "udp 2 10 5002")]
+        [InlineData("tb_UDPSPTI=0-5001", "udp 2 9 5001", "udp 2 10 5002")]
+        [InlineData("tb_TCPSPTI=65000-65535", "tcp 2 9 65535", "tcp 2 10 5002")]
         [InlineData("cb_IgnoreICMP=Y", "icmp 2 9", "udp 2 10 6000")]
         [InlineData("cb_IgnoreTCP=Y", "tcp 2 9 5001", "udp 2 10 6000")]
         [InlineData("cb_IgnoreUDP=Y", "udp 2 9 5001", "tcp 2 10 6000")]
@@ -261,6 +292,18 @@ namespace WIPNEM.Tests
                 Traffic.Send(silenced + "|" + reported);
                 Assert.True(wipnem.WaitForStatus("encountered an IPA of interest (127.0.0.10)"));
                 Assert.DoesNotContain(wipnem.Status, line => line.Contains("(127.0.0.9)"));
+            }
+        }
+
+        [Fact]
+        public void ARootDomainLongerThanTheHostNameIsNoMatch()
+        {
+            using (Wipnem wipnem = Wipnem.Start())
+            {
+                wipnem.Monitor("tb_FCRDOI=.long-root-domain.cz;tb_IPAOI=127.0.0.10");
+                Traffic.Send("udp 2 9 5001|udp 2 10 5001");
+                Assert.True(wipnem.WaitForStatus("encountered an IPA of interest (127.0.0.10)"));
+                Assert.DoesNotContain(wipnem.Status, line => line.Contains("foreign country root domain"));
             }
         }
 
@@ -304,7 +347,7 @@ namespace WIPNEM.Tests
 
         private static readonly Dictionary<string, string> Logs = new Dictionary<string, string>
         {
-            { "IPAOI", "-IPAOI.log" }, { "COI", "-COI.log" }, { "NOI", "-NOI.log" }, { "TCPSPOI", "-TCPSOPC.log" }, { "UDPSPOI", "-UDPSPOI.log" },
+            { "IPAOI", "-IPAOI.log" }, { "COI", "-COI.log" }, { "NOI", "-NOI.log" }, { "TCPSPOI", "-TCPSPOI.log" }, { "UDPSPOI", "-UDPSPOI.log" },
             { "FCRDOI", "-FCRDOI.log" }, { "URLOI", "-URLOI.log" }, { "BoP", "-BOP.log" }, { "SOU", ".log" }, { "SKOI", "-SKOI.log" },
         };
 
