@@ -242,6 +242,7 @@ namespace WIPNEM.Tests
         public readonly List<string> Messages = new List<string>();
         private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 25);
         private readonly Thread thread;
+        private volatile bool running = true;
 
         public SmtpListener()
         {
@@ -254,8 +255,14 @@ namespace WIPNEM.Tests
         {
             try
             {
-                while (true)
+                while (running)
                 {
+                    // Polled: Mono here can hang closing a listener that a thread blocks on.
+                    if (!listener.Pending())
+                    {
+                        Thread.Sleep(10);
+                        continue;
+                    }
                     using (TcpClient client = listener.AcceptTcpClient())
                     using (StreamReader reader = new StreamReader(client.GetStream()))
                     using (StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
@@ -292,6 +299,8 @@ namespace WIPNEM.Tests
 
         public void Dispose()
         {
+            running = false;
+            thread.Join(1000);
             listener.Stop();
         }
     }
