@@ -257,6 +257,18 @@ namespace WIPNEM.Tests
         }
 
         [Fact]
+        public void AfterAReportTheRowKeepsCountingItsPeer()
+        {
+            using (Wipnem wipnem = Wipnem.Start())
+            {
+                wipnem.Monitor("mtb_EPSeT=3;mtb_EPRaT=1");
+                Traffic.Send("udp 2 9 5001 6");
+                Func<int> peerLines = () => wipnem.Status.Count(line => line.Contains("DP 5001 PR 0 PS 3 BR "));
+                Assert.True(wipnem.WaitFor(() => peerLines() == 2), string.Join("\n", wipnem.Status));
+            }
+        }
+
+        [Fact]
         public void ASecondStartBeginsWithEmptyLists()
         {
             using (Wipnem wipnem = Wipnem.Start("E_NOIPA=2"))
