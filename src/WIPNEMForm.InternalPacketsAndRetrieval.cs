@@ -97,7 +97,7 @@ namespace WIPNEM
             if(!gbReverseIPAs)
               {
                 //Not reversed, this is "normal"
-                gsDestinationIPA = string.Format("{0}.{1}.{2}.{3}",gabPacketBuffer[16],gabPacketBuffer[gciUDP_PacketType],gabPacketBuffer[18],
+                gsDestinationIPA = string.Format("{0}.{1}.{2}.{3}",gabPacketBuffer[16],gabPacketBuffer[17],gabPacketBuffer[18],
                                                  gabPacketBuffer[19]);
                 gsSourceIPA      = string.Format("{0}.{1}.{2}.{3}",gabPacketBuffer[12],gabPacketBuffer[13], gabPacketBuffer[14],
                                                  gabPacketBuffer[15]);
@@ -107,7 +107,7 @@ namespace WIPNEM
                 //Reversed, something wrong here...because dIPA is less than sIPA
                 gsDestinationIPA = string.Format("{0}.{1}.{2}.{3}",gabPacketBuffer[12],gabPacketBuffer[13], gabPacketBuffer[14],
                                                  gabPacketBuffer[15]);
-                gsSourceIPA      = string.Format("{0}.{1}.{2}.{3}",gabPacketBuffer[16],gabPacketBuffer[gciUDP_PacketType],gabPacketBuffer[18],
+                gsSourceIPA      = string.Format("{0}.{1}.{2}.{3}",gabPacketBuffer[16],gabPacketBuffer[17],gabPacketBuffer[18],
                                                  gabPacketBuffer[19]);
 
                 //Reverse so no error
@@ -117,7 +117,7 @@ namespace WIPNEM
                                   +(uint)gabPacketBuffer[15];
 
                 guSourceIPA      = ((uint)gabPacketBuffer[16]  *16777216)
-                                  +((uint)gabPacketBuffer[gciUDP_PacketType]  *65536)
+                                  +((uint)gabPacketBuffer[17]  *65536)
                                   +((uint)gabPacketBuffer[18]  *256)
                                   +(uint)gabPacketBuffer[19];
 

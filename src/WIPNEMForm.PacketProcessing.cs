@@ -51,7 +51,7 @@ namespace WIPNEM
 						
 			guSourceIPA = ((uint)gabPacketBuffer[12]<<24) + ((uint)gabPacketBuffer[13]<<16) + ((uint)gabPacketBuffer[14]<<8) + ((uint)gabPacketBuffer[15]);			
 			
-			guDestinationIPA = ((uint)gabPacketBuffer[16]<<24) + ((uint)gabPacketBuffer[WIPNEMForm.gciUDP_PacketType]<<16) + ((uint)gabPacketBuffer[18]<<8) + ((uint)gabPacketBuffer[19]);
+			guDestinationIPA = ((uint)gabPacketBuffer[16]<<24) + ((uint)gabPacketBuffer[17]<<16) + ((uint)gabPacketBuffer[18]<<8) + ((uint)gabPacketBuffer[19]);
 
 			if ((guIP_PacketType == 6) && (giTCPSPTI_Count > 0))
 			{
@@ -570,17 +570,17 @@ namespace WIPNEM
 													
 			if (gbReverseIPAs == false)
 			{
-				gsDestinationIPA = string.Format("{0}.{1}.{2}.{3}", gabPacketBuffer[16], gabPacketBuffer[WIPNEMForm.gciUDP_PacketType], gabPacketBuffer[18], gabPacketBuffer[19]);
+				gsDestinationIPA = string.Format("{0}.{1}.{2}.{3}", gabPacketBuffer[16], gabPacketBuffer[17], gabPacketBuffer[18], gabPacketBuffer[19]);
 				gsSourceIPA = string.Format("{0}.{1}.{2}.{3}", gabPacketBuffer[12], gabPacketBuffer[13], gabPacketBuffer[14], gabPacketBuffer[15]);						
 			}
 			else
 			{
 				gsDestinationIPA = string.Format("{0}.{1}.{2}.{3}", gabPacketBuffer[12], gabPacketBuffer[13], gabPacketBuffer[14], gabPacketBuffer[15]);
-				gsSourceIPA = string.Format("{0}.{1}.{2}.{3}", gabPacketBuffer[16], gabPacketBuffer[WIPNEMForm.gciUDP_PacketType], gabPacketBuffer[18], gabPacketBuffer[19]);
+				gsSourceIPA = string.Format("{0}.{1}.{2}.{3}", gabPacketBuffer[16], gabPacketBuffer[17], gabPacketBuffer[18], gabPacketBuffer[19]);
 				
 				guDestinationIPA = ((uint)gabPacketBuffer[12]<<24) + ((uint)gabPacketBuffer[13]<<16) + ((uint)gabPacketBuffer[14]<<8) + ((uint)gabPacketBuffer[15]);
 
-				guSourceIPA = ((uint)gabPacketBuffer[16]<<24) + ((uint)gabPacketBuffer[WIPNEMForm.gciUDP_PacketType]<<16) + ((uint)gabPacketBuffer[18]<<8) + ((uint)gabPacketBuffer[19]);
+				guSourceIPA = ((uint)gabPacketBuffer[16]<<24) + ((uint)gabPacketBuffer[17]<<16) + ((uint)gabPacketBuffer[18]<<8) + ((uint)gabPacketBuffer[19]);
 											
 				if (guIP_PacketType != 1)
 				{			
