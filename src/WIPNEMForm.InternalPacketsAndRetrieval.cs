@@ -123,7 +123,7 @@ namespace WIPNEM
 
                 // IP protocol 1 is ICMP, which has no port fields. Both ports take the same single
                 // byte, so the value is identical whichever way the pair is stored.
-                if(guIP_PacketType != 1)
+                if(guIP_PacketType != gciICMP_PacketType)
                   {
                      // The addresses were swapped, so the ports are swapped as well: the packet's
                      // first port field becomes the destination port.

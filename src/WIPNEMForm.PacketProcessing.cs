@@ -23,11 +23,11 @@ namespace WIPNEM
 			guIP_PacketType = gabPacketBuffer[9];
 			guIP_PacketLength = ((uint)gabPacketBuffer[2]<<8) + ((uint)gabPacketBuffer[3]);
 			
-            if (guIP_PacketType == 6)
+            if (guIP_PacketType == gciTCP_PacketType)
             {
                 gsIP_PacketType = "TCP";
             }
-            else if (guIP_PacketType == 1)
+            else if (guIP_PacketType == gciICMP_PacketType)
             {
                 gsIP_PacketType = "ICMP";
             }
@@ -36,7 +36,7 @@ namespace WIPNEM
                 gsIP_PacketType = "UDP";
             }
 			
-			if (guIP_PacketType == 1)
+			if (guIP_PacketType == gciICMP_PacketType)
 			{
 				// ICMP has no ports, so both port fields take the ICMP type byte. This keeps the
 				// later port-indexed lookups within 0..255.
@@ -53,7 +53,7 @@ namespace WIPNEM
 			
 			guDestinationIPA = ((uint)gabPacketBuffer[16]<<24) + ((uint)gabPacketBuffer[17]<<16) + ((uint)gabPacketBuffer[18]<<8) + ((uint)gabPacketBuffer[19]);
 
-			if ((guIP_PacketType == 6) && (giTCPSPTI_Count > 0))
+			if ((guIP_PacketType == gciTCP_PacketType) && (giTCPSPTI_Count > 0))
 			{
 				// The port arrays are indexed directly by port number, so each must hold 65536
 				// entries.
@@ -62,7 +62,7 @@ namespace WIPNEM
 					gbProcessPacket = false;
 				}
 			}
-			else if ((guIP_PacketType == 17) && (giUDPSPTI_Count > 0))
+			else if ((guIP_PacketType == gciUDP_PacketType) && (giUDPSPTI_Count > 0))
 			{
 				if (gabUDPSPTI[guSourcePort] || gabUDPSPTI[guDestinationPort])
 				{
@@ -149,13 +149,13 @@ namespace WIPNEM
 					{
 						// The empty branches keep the packet only when its protocol's ignore flag
 						// is "N". Any other protocol, or any other flag value, drops it.
-						if ((guIP_PacketType == 1) && (gsIgnoreICMP == "N"))
+						if ((guIP_PacketType == gciICMP_PacketType) && (gsIgnoreICMP == "N"))
 						{
 						}
-						else if ((guIP_PacketType == 6) && (gsIgnoreTCP == "N"))
+						else if ((guIP_PacketType == gciTCP_PacketType) && (gsIgnoreTCP == "N"))
 						{
 						}
-						else if ((guIP_PacketType == 17) && (gsIgnoreUDP == "N"))
+						else if ((guIP_PacketType == gciUDP_PacketType) && (gsIgnoreUDP == "N"))
 						{
 						}
 						else
@@ -181,13 +181,13 @@ namespace WIPNEM
 				// matched no internal network.
 				if ((guSourceNetwork == 2) || (guDestinationNetwork == 512))
 				{
-					if ((guIP_PacketType == 1) && (gsIgnoreICMP == "N"))
+					if ((guIP_PacketType == gciICMP_PacketType) && (gsIgnoreICMP == "N"))
 					{
 					}
-					else if ((guIP_PacketType == 6) && (gsIgnoreTCP == "N"))
+					else if ((guIP_PacketType == gciTCP_PacketType) && (gsIgnoreTCP == "N"))
 					{
 					}
-					else if ((guIP_PacketType == 17) && (gsIgnoreUDP == "N"))
+					else if ((guIP_PacketType == gciUDP_PacketType) && (gsIgnoreUDP == "N"))
 					{
 					}
 					else
@@ -320,7 +320,7 @@ namespace WIPNEM
 					}
 				}
 				
-				if ((guIP_PacketType == 6) && (giTCPSPOI_Count > 0))
+				if ((guIP_PacketType == gciTCP_PacketType) && (giTCPSPOI_Count > 0))
 				{
 					if (gabTCPSPOI[guSourcePort] || gabTCPSPOI[guDestinationPort])
 					{						
@@ -343,7 +343,7 @@ namespace WIPNEM
 						}
 					}
 				}
-				else if ((guIP_PacketType == 17) && (giUDPSPOI_Count > 0))
+				else if ((guIP_PacketType == gciUDP_PacketType) && (giUDPSPOI_Count > 0))
 				{
 					if (gabUDPSPOI[guSourcePort] || gabUDPSPOI[guDestinationPort])
 					{						
@@ -582,7 +582,7 @@ namespace WIPNEM
 
 				guSourceIPA = ((uint)gabPacketBuffer[16]<<24) + ((uint)gabPacketBuffer[17]<<16) + ((uint)gabPacketBuffer[18]<<8) + ((uint)gabPacketBuffer[19]);
 											
-				if (guIP_PacketType != 1)
+				if (guIP_PacketType != gciICMP_PacketType)
 				{			
 					guDestinationPort = ((uint)gabPacketBuffer[20]<<8) + ((uint)gabPacketBuffer[21]);
 					guSourcePort = ((uint)gabPacketBuffer[22]<<8) + ((uint)gabPacketBuffer[23]);

@@ -108,11 +108,11 @@ namespace WIPNEM
                 {
                     // Protocol number 1 is ICMP and 6 is TCP; every other value is reported as
                     // UDP.
-                    if (gauE_PacketTypeList[giIndexSIPA, i] == 1)
+                    if (gauE_PacketTypeList[giIndexSIPA, i] == gciICMP_PacketType)
                     {
                         lsIP_PacketType = "ICMP";
                     }
-                    else if (gauE_PacketTypeList[giIndexSIPA, i] == 6)
+                    else if (gauE_PacketTypeList[giIndexSIPA, i] == gciTCP_PacketType)
                     {
                         lsIP_PacketType = "TCP";
                     }
@@ -274,11 +274,11 @@ namespace WIPNEM
                 // Entry 0 is the aggregate, so the listing starts at 1.
                 for (int i = 1; i < gaiI_ConversationListYCount[giIndexSIPA]; i++)
                 {
-                    if (gauI_PacketTypeList[giIndexSIPA, i] == 1)
+                    if (gauI_PacketTypeList[giIndexSIPA, i] == gciICMP_PacketType)
                     {
                         lsIP_PacketType = "ICMP";
                     }
-                    else if (gauI_PacketTypeList[giIndexSIPA, i] == 6)
+                    else if (gauI_PacketTypeList[giIndexSIPA, i] == gciTCP_PacketType)
                     {
                         lsIP_PacketType = "TCP";
                     }
@@ -599,11 +599,11 @@ namespace WIPNEM
 
                 lsHostName = gasE_HostNameList[giIndexSIPA, i];
 
-                if (gauE_PacketTypeList[giIndexSIPA, i] == 1)
+                if (gauE_PacketTypeList[giIndexSIPA, i] == gciICMP_PacketType)
                 {
                     lsIP_PacketType = "ICMP";
                 }
-                else if (gauE_PacketTypeList[giIndexSIPA, i] == 6)
+                else if (gauE_PacketTypeList[giIndexSIPA, i] == gciTCP_PacketType)
                 {
                     lsIP_PacketType = "TCP";
                 }

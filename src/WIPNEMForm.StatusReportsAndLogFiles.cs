@@ -89,9 +89,9 @@ namespace WIPNEM
 				sHostNameListEntry=gasI_HostNameList[giIndexSIPA,li_Index];
 
 				// Protocol numbers 1 and 6 are ICMP and TCP; any other value is shown as UDP.
-				if(gauI_PacketTypeList[giIndexSIPA,li_Index]==1)
+				if(gauI_PacketTypeList[giIndexSIPA,li_Index]==gciICMP_PacketType)
 					sConversationProtocol="ICMP";
-				else if(gauI_PacketTypeList[giIndexSIPA,li_Index]==6)
+				else if(gauI_PacketTypeList[giIndexSIPA,li_Index]==gciTCP_PacketType)
 					sConversationProtocol="TCP";
 				else
 					sConversationProtocol="UDP";
