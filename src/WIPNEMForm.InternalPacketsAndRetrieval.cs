@@ -730,7 +730,7 @@ namespace WIPNEM
                {
                   // Username lookup runs only when the source network value is 4 or the
                   // destination network value is 1024. Otherwise the list is cleared.
-                  if ((guSourceNetwork ==  4) || (guDestinationNetwork == 1024))
+                  if ((guSourceNetwork == gciI_SourceNetwork) || (guDestinationNetwork == gciI_DestinationNetwork))
                     {
 
                         //initialize variables
@@ -817,7 +817,7 @@ namespace WIPNEM
             //If we have selected username resolution.
             if(gsResolveUsernames == "Y")
                {
-                  if ((guSourceNetwork ==  4) || (guDestinationNetwork == 1024))
+                  if ((guSourceNetwork == gciI_SourceNetwork) || (guDestinationNetwork == gciI_DestinationNetwork))
                     {
                         //initialize variables
                         nStructSize = Marshal.SizeOf(typeof(WKSTA_USER_INFO_1));
@@ -859,7 +859,7 @@ namespace WIPNEM
                      // When the destination also qualifies, the destination names are fetched too.
                      // The source names are saved first because that call overwrites
                      // gsUsernameList.
-                     if(guDestinationNetwork == 1024)
+                     if(guDestinationNetwork == gciI_DestinationNetwork)
                        {
                           iksUserName = gsUsernameList;  //save sIPA(s) username(s).
                           WIPNEMRetrieveUsernameListUsingDIPA();

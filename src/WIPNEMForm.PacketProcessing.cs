@@ -131,12 +131,12 @@ namespace WIPNEM
 						// match overwrites a source match.
 						if ((guSourceNetwork == 0) && ((guSourceIPA >= gauI_NetworkList[i , 0]) && (guSourceIPA <= gauI_NetworkList[i , 1])))
 						{
-							guSourceNetwork = 4;
+							guSourceNetwork = gciI_SourceNetwork;
 							gsMessageBodyNetworkName = gasI_NetworkNameList[i];
 						}						
 						if ((guDestinationNetwork == 0) && ((guDestinationIPA >= gauI_NetworkList[i , 0]) && (guDestinationIPA <= gauI_NetworkList[i , 1])))
 						{
-							guDestinationNetwork = 1024;
+							guDestinationNetwork = gciI_DestinationNetwork;
 							gsMessageBodyNetworkName = gasI_NetworkNameList[i];
 						}
 						if ((guSourceNetwork > 0) && (guDestinationNetwork > 0))
@@ -145,7 +145,7 @@ namespace WIPNEM
 						}
 					}
 					
-					if ((guSourceNetwork == 4) || (guDestinationNetwork == 1024))
+					if ((guSourceNetwork == gciI_SourceNetwork) || (guDestinationNetwork == gciI_DestinationNetwork))
 					{
 						// The empty branches keep the packet only when its protocol's ignore flag
 						// is "N". Any other protocol, or any other flag value, drops it.
@@ -170,16 +170,16 @@ namespace WIPNEM
 			{
 				if (guSourceNetwork == 0)
 				{
-					guSourceNetwork = 2;
+					guSourceNetwork = gciE_SourceNetwork;
 				}
 				if (guDestinationNetwork == 0)
 				{
-					guDestinationNetwork = 512;
+					guDestinationNetwork = gciE_DestinationNetwork;
 				}		
 				
 				// This runs after the internal check, so 2 and 512 are assigned only to sides that
 				// matched no internal network.
-				if ((guSourceNetwork == 2) || (guDestinationNetwork == 512))
+				if ((guSourceNetwork == gciE_SourceNetwork) || (guDestinationNetwork == gciE_DestinationNetwork))
 				{
 					if ((guIP_PacketType == gciICMP_PacketType) && (gsIgnoreICMP == "N"))
 					{
@@ -203,10 +203,10 @@ namespace WIPNEM
 				
 				// A packet is inbound only when an external host sends to an internal one.
 				// Internal-to-internal traffic counts as outbound.
-				if ((guSourceNetwork == 4) && (guDestinationNetwork == 1024))
+				if ((guSourceNetwork == gciI_SourceNetwork) && (guDestinationNetwork == gciI_DestinationNetwork))
 				{
 				}
-				else if (guDestinationNetwork == 1024)
+				else if (guDestinationNetwork == gciI_DestinationNetwork)
 				{
 					gbInboundPacket = true;
 				}
@@ -563,7 +563,7 @@ namespace WIPNEM
 			
 			// When the destination is internal, addresses and ports are swapped so that the row
 			// key is the same host in both directions.
-			if (guDestinationNetwork == 1024)
+			if (guDestinationNetwork == gciI_DestinationNetwork)
 			{
 				gbReverseIPAs = true;
 			}
