@@ -268,7 +268,7 @@ namespace WIPNEM
             int iIndex;
 
             // Room for at most 9 addresses.
-            gasLIPATU_List = new string[9];
+            gasLIPATU_List = new string[gciLIPATU_ListMaximum];
 
             // Get the IP address entry for the local IP address to use
             IPHostEntry ipHostEntry = Dns.GetHostByName(gsLocalHostName);
@@ -276,7 +276,7 @@ namespace WIPNEM
             foreach (IPAddress ipAddress in ipHostEntry.AddressList)
             {
                 // The count stops at 9, and later addresses are left out.
-                if (giLIPATU_ListCount < 9)
+                if (giLIPATU_ListCount < gciLIPATU_ListMaximum)
                 {
                     gasLIPATU_List[giLIPATU_ListCount] = ipAddress.ToString();
                     giLIPATU_ListCount++;

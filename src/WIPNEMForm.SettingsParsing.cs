@@ -21,7 +21,7 @@ namespace WIPNEM
 			if (gsCOI.Length > 0)
 			{
 				iPos=0;
-				gauCOI_List = new uint[256, 2];
+				gauCOI_List = new uint[gciCOI_ListMaximum, 2];
 				// Tokens are split on comma, colon or semicolon and alternate by position. Even
 				// positions fill the first column and odd positions the second. A pair is counted
 				// only once its second value is stored, so "a,b;c,d" yields two entries and a lone
@@ -48,7 +48,7 @@ namespace WIPNEM
 						{
 							gauCOI_List[giCOI_ListCount, 1] = WIPNEMConvertIPAStringToUINT(sSubStr);
 
-							if (giCOI_ListCount < 256)
+							if (giCOI_ListCount < gciCOI_ListMaximum)
 							{
 								giCOI_ListCount += 1;
 							}
@@ -96,7 +96,7 @@ namespace WIPNEM
 			if (gsCTI.Length > 0)
 			{
 				iPos=0;
-				gauCTI_List = new uint[256, 2];
+				gauCTI_List = new uint[gciCTI_ListMaximum, 2];
 				foreach (string sSubStr in gsCTI.Split(new char[] { ',', ':', ';' }))
 				{
 					if (iPos%2 == 0)
@@ -116,7 +116,7 @@ namespace WIPNEM
 						{
 							gauCTI_List[giCTI_ListCount, 1] = WIPNEMConvertIPAStringToUINT(sSubStr);
 
-							if (giCTI_ListCount < 256)
+							if (giCTI_ListCount < gciCTI_ListMaximum)
 							{
 								giCTI_ListCount += 1;
 							}
@@ -174,9 +174,9 @@ namespace WIPNEM
 			}
 			// The cap is applied after parsing, so a configured value above 1024 becomes 1024. The
 			// default of 128 already lies inside it.
-			if (guE_CT > 1024)
+			if (guE_CT > gciE_ConversationListYMaximum)
 			{
-				guE_CT = 1024;
+				guE_CT = gciE_ConversationListYMaximum;
 			}
 
 			if (gsE_NOIPA.Length == 0)
@@ -188,9 +188,9 @@ namespace WIPNEM
 				guE_NOIPA = System.Convert.ToUInt32(gsE_NOIPA);
 			}
 			// Caps the configured value at 262144. The default of 16384 is below the cap.
-			if (guE_NOIPA > 262144)
+			if (guE_NOIPA > gciE_ConversationListXMaximum)
 			{
-				guE_NOIPA = 262144;
+				guE_NOIPA = gciE_ConversationListXMaximum;
 			}
 
 			if (gsE_PRaT.Length == 0)
@@ -338,9 +338,9 @@ namespace WIPNEM
 			{
 				guI_CT = System.Convert.ToUInt32(gsI_CT);
 			}
-			if (guI_CT > 1024)
+			if (guI_CT > gciI_ConversationListYMaximum)
 			{
-				guI_CT = 1024;
+				guI_CT = gciI_ConversationListYMaximum;
 			}
 
 			giI_NetworkListCount = 0;
@@ -349,8 +349,8 @@ namespace WIPNEM
 				iPos=0;
 				// The names array is sized alongside the networks so that each counted network has
 				// a name slot at the same index.
-				gauI_NetworkList = new uint[256, 2];
-				gasI_NetworkNameList = new string[256];
+				gauI_NetworkList = new uint[gciNetworkListMaximum, 2];
+				gasI_NetworkNameList = new string[gciNetworkListMaximum];
 				foreach (string sSubStr in gsI_Networks.Split(new char[] { ',', ':', ';' }))
 				{
 					if (iPos%2 == 0)
@@ -374,7 +374,7 @@ namespace WIPNEM
 						{
 							gauI_NetworkList[giI_NetworkListCount, 1] = WIPNEMConvertIPAStringToUINT(sSubStr);
 
-							if (giI_NetworkListCount < 256)
+							if (giI_NetworkListCount < gciNetworkListMaximum)
 							{
 								giI_NetworkListCount += 1;
 							}
@@ -399,7 +399,7 @@ namespace WIPNEM
 						{
 							gasI_NetworkNameList[giI_NetworkNameListCount] = sSubStr;
 
-							if (giI_NetworkNameListCount < 256)
+							if (giI_NetworkNameListCount < gciNetworkListMaximum)
 							{
 								giI_NetworkNameListCount += 1;
 							}
@@ -427,9 +427,9 @@ namespace WIPNEM
 			}
 			// The default here is 512 and the cap is 1024, a smaller ceiling than the other
 			// address-count setting above.
-			if (guI_NOIPA > 1024)
+			if (guI_NOIPA > gciI_ConversationListXMaximum)
 			{
-				guI_NOIPA = 1024;
+				guI_NOIPA = gciI_ConversationListXMaximum;
 			}
 
 			if (gsI_PRaT.Length == 0)
@@ -486,14 +486,14 @@ namespace WIPNEM
 			giIPAOI_ListCount = 0;
 			if (gsIPAOI.Length > 0)
 			{
-				gauIPAOI_List = new uint[256];
+				gauIPAOI_List = new uint[gciIPAOI_ListMaximum];
 				foreach (string sSubStr in gsIPAOI.Split(new char[] { ',', ':', ';' }))
 				{
 					if (sSubStr.Length > 0)
 					{
 						gauIPAOI_List[giIPAOI_ListCount] = WIPNEMConvertIPAStringToUINT(sSubStr);
 
-						if (giIPAOI_ListCount < 256)
+						if (giIPAOI_ListCount < gciIPAOI_ListMaximum)
 						{
 							giIPAOI_ListCount += 1;
 						}
@@ -512,14 +512,14 @@ namespace WIPNEM
 			giIPATI_ListCount = 0;
 			if (gsIPATI.Length > 0)
 			{
-				gauIPATI_List = new uint[256];
+				gauIPATI_List = new uint[gciIPATI_ListMaximum];
 				foreach (string sSubStr in gsIPATI.Split(new char[] { ',', ':', ';' }))
 				{
 					if (sSubStr.Length > 0)
 					{
 						gauIPATI_List[giIPATI_ListCount] = WIPNEMConvertIPAStringToUINT(sSubStr);
 
-						if (giIPATI_ListCount < 256)
+						if (giIPATI_ListCount < gciIPATI_ListMaximum)
 						{
 							giIPATI_ListCount += 1;
 						}
@@ -593,7 +593,7 @@ namespace WIPNEM
 			{
 				// Same pairwise parsing, stop-on-empty and count rules as the first list.
 				iPos=0;
-				gauNOI_List = new uint[256, 2];
+				gauNOI_List = new uint[gciNOI_ListMaximum, 2];
 				foreach (string sSubStr in gsNOI.Split(new char[] { ',', ':', ';' }))
 				{
 					if (iPos%2 == 0)
@@ -613,7 +613,7 @@ namespace WIPNEM
 						{
 							gauNOI_List[giNOI_ListCount, 1] = WIPNEMConvertIPAStringToUINT(sSubStr);
 
-							if (giNOI_ListCount < 256)
+							if (giNOI_ListCount < gciNOI_ListMaximum)
 							{
 								giNOI_ListCount += 1;
 							}
@@ -635,7 +635,7 @@ namespace WIPNEM
 			if (gsNTI.Length > 0)
 			{
 				iPos=0;
-				gauNTI_List = new uint[256, 2];
+				gauNTI_List = new uint[gciNTI_ListMaximum, 2];
 				foreach (string sSubStr in gsNTI.Split(new char[] { ',', ':', ';' }))
 				{
 					if (iPos%2 == 0)
@@ -656,7 +656,7 @@ namespace WIPNEM
 						{
 							gauNTI_List[giNTI_ListCount, 1] = WIPNEMConvertIPAStringToUINT(sSubStr);
 
-							if (giNTI_ListCount < 256)
+							if (giNTI_ListCount < gciNTI_ListMaximum)
 							{
 								giNTI_ListCount += 1;
 							}
@@ -734,7 +734,7 @@ namespace WIPNEM
 			if (gsSKOI.Length > 0)
 			{
 				// Same stop-on-empty and leading "!" rules as the other string lists.
-				gasSKOI_List = new string[256];
+				gasSKOI_List = new string[gciSKOI_ListMaximum];
 
 				foreach (string sSubStr in gsSKOI.Split(new char[] { ',', ':', ';' }))
 				{
@@ -742,7 +742,7 @@ namespace WIPNEM
 					{
 						gasSKOI_List[giSKOI_ListCount] = sSubStr;
 
-						if (giSKOI_ListCount < 256)
+						if (giSKOI_ListCount < gciSKOI_ListMaximum)
 						{
 							giSKOI_ListCount += 1;
 						}
