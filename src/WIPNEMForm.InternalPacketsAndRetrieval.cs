@@ -363,9 +363,9 @@ namespace WIPNEM
             // cleared when port reporting is enabled.
             if(gsReportSPU == "Y")
                {
-                  for(int jb1 = 0; jb1 < 65536; jb1++) //clear TCP port list
+                  for(int jb1 = 0; jb1 < gciTCP_SP_ListMaximum; jb1++) //clear TCP port list
                      {gauE_TCPSPU_List[jb1]  = 0;} //endfor
-                  for(int jb1 = 0; jb1 < 65536; jb1++) //clear UDP port list
+                  for(int jb1 = 0; jb1 < gciUDP_SP_ListMaximum; jb1++) //clear UDP port list
                      {gauE_UDPSPU_List[jb1]  = 0;} //endfor
                } //endif
 
@@ -403,9 +403,9 @@ namespace WIPNEM
                } //endfor
             if(gsReportSPU == "Y")
                {
-                  for(int jb1 = 0; jb1 < 65536; jb1++) //clear TCP port list
+                  for(int jb1 = 0; jb1 < gciTCP_SP_ListMaximum; jb1++) //clear TCP port list
                      {gauI_TCPSPU_List[jb1]  = 0;} //endfor
-                  for(int jb1 = 0; jb1 < 65536; jb1++) //clear UDP port list
+                  for(int jb1 = 0; jb1 < gciUDP_SP_ListMaximum; jb1++) //clear UDP port list
                      {gauI_UDPSPU_List[jb1]  = 0;} //endfor
                } //endif
 

@@ -207,8 +207,8 @@ namespace WIPNEM
             // size the SPUs based on whether SPU reporting is on or off
             if (gsReportSPU == "Y")
             {
-                gauE_TCPSPU_List = new uint[65536];
-                gauE_UDPSPU_List = new uint[65536];
+                gauE_TCPSPU_List = new uint[gciTCP_SP_ListMaximum];
+                gauE_UDPSPU_List = new uint[gciUDP_SP_ListMaximum];
             }
             else
             {
@@ -235,8 +235,8 @@ namespace WIPNEM
                 // size the SPUs based on whether SPU reporting is on or off
                 if (gsReportSPU == "Y")
                 {
-                    gauI_TCPSPU_List = new uint[65536];
-                    gauI_UDPSPU_List = new uint[65536];
+                    gauI_TCPSPU_List = new uint[gciTCP_SP_ListMaximum];
+                    gauI_UDPSPU_List = new uint[gciUDP_SP_ListMaximum];
                 }
             }
             else

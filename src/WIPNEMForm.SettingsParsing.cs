@@ -798,8 +798,8 @@ namespace WIPNEM
 				// The array has one slot per possible port number, 0 to 65535, so a port can be
 				// used directly as its index. The loop below sets every slot to false before the
 				// list is applied.
-				gabTCPSPOI = new bool[65536];
-				for (iPortNo1 = 0; iPortNo1 < 65536; iPortNo1++)
+				gabTCPSPOI = new bool[gciTCP_SP_ListMaximum];
+				for (iPortNo1 = 0; iPortNo1 < gciTCP_SP_ListMaximum; iPortNo1++)
 				{
 					gabTCPSPOI[iPortNo1] = false;
 				}
@@ -831,7 +831,7 @@ namespace WIPNEM
 									iPortNo2 = System.Convert.ToInt32(sPortNo);
 								}
 							}
-							if(iPortNo1 > -1 && iPortNo1 < 65536 && iPortNo2 > -1 && iPortNo2 < 65536)
+							if(iPortNo1 > -1 && iPortNo1 < gciTCP_SP_ListMaximum && iPortNo2 > -1 && iPortNo2 < gciTCP_SP_ListMaximum)
 							{
 								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
@@ -845,7 +845,7 @@ namespace WIPNEM
 							// A single port is accepted only between 0 and 65535. The count grows
 							// on every marking, so a port listed twice is counted twice even
 							// though its slot is set just once.
-							if(System.Convert.ToInt32(sSubStr) > -1 && System.Convert.ToInt32(sSubStr) < 65536)
+							if(System.Convert.ToInt32(sSubStr) > -1 && System.Convert.ToInt32(sSubStr) < gciTCP_SP_ListMaximum)
 							{
 								gabTCPSPOI[System.Convert.ToUInt32(sSubStr)] = true;
 								giTCPSPOI_Count++;
@@ -890,8 +890,8 @@ namespace WIPNEM
 			if (gsTCPSPTI.Length > 0)
 			{
 				// Same port-table parsing and bounds as the first port list.
-				gabTCPSPTI = new bool[65536];
-				for (iPortNo1 = 0; iPortNo1 < 65536; iPortNo1++)
+				gabTCPSPTI = new bool[gciTCP_SP_ListMaximum];
+				for (iPortNo1 = 0; iPortNo1 < gciTCP_SP_ListMaximum; iPortNo1++)
 				{
 					gabTCPSPTI[iPortNo1] = false;
 				}
@@ -915,7 +915,7 @@ namespace WIPNEM
 									iPortNo2 = System.Convert.ToInt32(sPortNo);
 								}
 							}
-							if(iPortNo1 > -1 && iPortNo1 < 65536 && iPortNo2 > -1 && iPortNo2 < 65536)
+							if(iPortNo1 > -1 && iPortNo1 < gciTCP_SP_ListMaximum && iPortNo2 > -1 && iPortNo2 < gciTCP_SP_ListMaximum)
 							{
 								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
@@ -926,7 +926,7 @@ namespace WIPNEM
 						}
 						else
 						{
-							if(System.Convert.ToInt32(sSubStr) > -1 && System.Convert.ToInt32(sSubStr) < 65536)
+							if(System.Convert.ToInt32(sSubStr) > -1 && System.Convert.ToInt32(sSubStr) < gciTCP_SP_ListMaximum)
 							{
 								gabTCPSPTI[System.Convert.ToUInt32(sSubStr)] = true;
 								giTCPSPTI_Count++;
@@ -948,8 +948,8 @@ namespace WIPNEM
 			if (gsUDPSPOI.Length > 0)
 			{
 				// Same port-table parsing and bounds as the TCP lists.
-				gabUDPSPOI = new bool[65536];
-				for (iPortNo1 = 0; iPortNo1 < 65536; iPortNo1++)
+				gabUDPSPOI = new bool[gciUDP_SP_ListMaximum];
+				for (iPortNo1 = 0; iPortNo1 < gciUDP_SP_ListMaximum; iPortNo1++)
 				{
 					gabUDPSPOI[iPortNo1] = false;
 				}
@@ -973,7 +973,7 @@ namespace WIPNEM
 									iPortNo2 = System.Convert.ToInt32(sPortNo);
 								}
 							}
-							if(iPortNo1 > -1 && iPortNo1 < 65536 && iPortNo2 > -1 && iPortNo2 < 65536)
+							if(iPortNo1 > -1 && iPortNo1 < gciUDP_SP_ListMaximum && iPortNo2 > -1 && iPortNo2 < gciUDP_SP_ListMaximum)
 							{
 								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
@@ -984,7 +984,7 @@ namespace WIPNEM
 						}
 						else
 						{
-							if(System.Convert.ToInt32(sSubStr) > -1 && System.Convert.ToInt32(sSubStr) < 65536)
+							if(System.Convert.ToInt32(sSubStr) > -1 && System.Convert.ToInt32(sSubStr) < gciUDP_SP_ListMaximum)
 							{
 								gabUDPSPOI[System.Convert.ToUInt32(sSubStr)] = true;
 								giUDPSPOI_Count++;
@@ -1028,8 +1028,8 @@ namespace WIPNEM
 			if (gsUDPSPTI.Length > 0)
 			{
 				// Same port-table parsing and bounds as the TCP lists.
-				gabUDPSPTI = new bool[65536];
-				for (iPortNo1 = 0; iPortNo1 < 65536; iPortNo1++)
+				gabUDPSPTI = new bool[gciUDP_SP_ListMaximum];
+				for (iPortNo1 = 0; iPortNo1 < gciUDP_SP_ListMaximum; iPortNo1++)
 				{
 					gabUDPSPTI[iPortNo1] = false;
 				}
@@ -1053,7 +1053,7 @@ namespace WIPNEM
 									iPortNo2 = System.Convert.ToInt32(sPortNo);
 								}
 							}
-							if(iPortNo1 > -1 && iPortNo1 < 65536 && iPortNo2 > -1 && iPortNo2 < 65536)
+							if(iPortNo1 > -1 && iPortNo1 < gciUDP_SP_ListMaximum && iPortNo2 > -1 && iPortNo2 < gciUDP_SP_ListMaximum)
 							{
 								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
@@ -1064,7 +1064,7 @@ namespace WIPNEM
 						}
 						else
 						{
-							if(System.Convert.ToInt32(sSubStr) > -1 && System.Convert.ToInt32(sSubStr) < 65536)
+							if(System.Convert.ToInt32(sSubStr) > -1 && System.Convert.ToInt32(sSubStr) < gciUDP_SP_ListMaximum)
 							{
 								gabUDPSPTI[System.Convert.ToUInt32(sSubStr)] = true;
 								giUDPSPTI_Count++;
