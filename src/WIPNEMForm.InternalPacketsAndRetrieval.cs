@@ -746,11 +746,11 @@ namespace WIPNEM
                             // Level 1 returns WKSTA_USER_INFO_1 records, and -1 asks for as much
                             // data as is available. ERROR_MORE_DATA means the call must be
                             // repeated, with startIndex carrying the resume point.
-                            result = NetWkstaUserEnum(serverName, 1, out funcBuffer,-1,
+                            result = NetWkstaUserEnum(serverName, 1, out funcBuffer,MAX_PREFERRED_LENGTH,
                                                        out i, out totalEntries,out startIndex);
                             bufferStart = funcBuffer;
 
-                            if((result == 0) || (result == ERROR_MORE_DATA))
+                            if((result == NERR_SUCCESS) || (result == ERROR_MORE_DATA))
                               {
                                  // i is the number of records returned in this batch. Each record
                                  // is read at the current pointer.
@@ -829,10 +829,10 @@ namespace WIPNEM
 
                         do
                           {
-                             result = NetWkstaUserEnum(serverName, 1, out funcBuffer,-1,
+                             result = NetWkstaUserEnum(serverName, 1, out funcBuffer,MAX_PREFERRED_LENGTH,
                                                         out i, out totalEntries,out startIndex);
                              bufferStart = funcBuffer;
-                             if((result == 0) || (result == ERROR_MORE_DATA))
+                             if((result == NERR_SUCCESS) || (result == ERROR_MORE_DATA))
                                {
                                   for(int index=0; index < i; index++)
                                     {

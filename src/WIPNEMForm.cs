@@ -13,7 +13,7 @@ namespace WIPNEM {
 	{
 
 		// Variables used in the Win32 API library calls
-		private const int MAX_PREFFERED_LENGTH = -1;
+		private const int MAX_PREFERRED_LENGTH = -1;
 		/// <summary>
 		/// Matches the Win32 success status, so a return equal to this value means the buffer and
 		/// counts from the call can be read.
