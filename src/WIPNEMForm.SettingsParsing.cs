@@ -833,7 +833,7 @@ namespace WIPNEM
 							}
 							if(iPortNo1 > -1 && iPortNo1 < gciTCP_SP_ListMaximum && iPortNo2 > -1 && iPortNo2 < gciTCP_SP_ListMaximum)
 							{
-								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
+								for (; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
 									gabTCPSPOI[iPortNo1] = true;
 									giTCPSPOI_Count++;
@@ -917,7 +917,7 @@ namespace WIPNEM
 							}
 							if(iPortNo1 > -1 && iPortNo1 < gciTCP_SP_ListMaximum && iPortNo2 > -1 && iPortNo2 < gciTCP_SP_ListMaximum)
 							{
-								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
+								for (; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
 									gabTCPSPTI[iPortNo1] = true;
 									giTCPSPTI_Count++;
@@ -975,7 +975,7 @@ namespace WIPNEM
 							}
 							if(iPortNo1 > -1 && iPortNo1 < gciUDP_SP_ListMaximum && iPortNo2 > -1 && iPortNo2 < gciUDP_SP_ListMaximum)
 							{
-								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
+								for (; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
 									gabUDPSPOI[iPortNo1] = true;
 									giUDPSPOI_Count++;
@@ -1055,7 +1055,7 @@ namespace WIPNEM
 							}
 							if(iPortNo1 > -1 && iPortNo1 < gciUDP_SP_ListMaximum && iPortNo2 > -1 && iPortNo2 < gciUDP_SP_ListMaximum)
 							{
-								for (iPortNo1 = iPortNo1; iPortNo1 <= iPortNo2; iPortNo1++)
+								for (; iPortNo1 <= iPortNo2; iPortNo1++)
 								{
 									gabUDPSPTI[iPortNo1] = true;
 									giUDPSPTI_Count++;
