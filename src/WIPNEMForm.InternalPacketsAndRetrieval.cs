@@ -187,11 +187,10 @@ namespace WIPNEM
                             //Just before a new sIPA is added, check whether a new day of
                             //processing has started; if so, reopen the log files and reset.
                             //
-                            DateTime currenttime = DateTime.Now;
                             // The daily rollover is checked only when a new source would be added.
                             // On a day change the logs are reopened and both lists are cleared.
                             // The packet that triggered the rollover is then not added.
-                            if(currenttime.Day != gdtPreviousTimeStamp.Day)
+                            if(DateTime.Now.Day != gdtPreviousTimeStamp.Day)
                                {
                                   WIPNEMCloseLogFiles();
                                   WIPNEMOpenLogFiles();
@@ -723,7 +722,6 @@ namespace WIPNEM
 
             IntPtr funcBuffer;
             IntPtr bufferStart;
-            IntPtr currentUser;
 
          //If we have selected username resolution and the conversation is remote
             if(gsResolveUsernames == "Y")  //Resolve username listing is selected
@@ -769,8 +767,7 @@ namespace WIPNEM
 
                                       // Records lie contiguously, so the pointer advances by one
                                       // structure size. The pointer is kept whole (64-bit).
-                                      currentUser = new IntPtr(funcBuffer.ToInt64() + nStructSize);
-                                      funcBuffer = currentUser;
+                                      funcBuffer = new IntPtr(funcBuffer.ToInt64() + nStructSize);
 
                                     //increment pointer
                                    }  //endfor
@@ -810,7 +807,6 @@ namespace WIPNEM
 
             IntPtr funcBuffer;
             IntPtr bufferStart;
-            IntPtr currentUser;
 
             string iksUserName;
 
@@ -846,8 +842,7 @@ namespace WIPNEM
                                               }
                                             gsUsernameList = gsUsernameList + wiStruct.wkui1_username + " (S)";
                                          }
-                                       currentUser = new IntPtr(funcBuffer.ToInt64() + nStructSize);
-                                       funcBuffer = currentUser;
+                                       funcBuffer = new IntPtr(funcBuffer.ToInt64() + nStructSize);
                                    } //endfor
                               } //endif
 

@@ -136,8 +136,7 @@ namespace WIPNEM
 		/// </summary>
 		public void WIPNEMDisplayStatusMessageTCPSPOI()
 		{
-			DateTime DT_Now=DateTime.Now;
-			WIPNEMDisplayStatusMessage(DT_Now.ToString());
+			WIPNEMDisplayStatusMessage(DateTime.Now.ToString());
 			WIPNEMDisplayStatusMessage(" ");
 			WIPNEMDisplayStatusMessage(gsSourceIPA + " (" + gsSourceHostName + ") encountered a TCP service port of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").");
 			WIPNEMDisplayStatusMessage(" ");
@@ -151,8 +150,7 @@ namespace WIPNEM
 
 		public void WIPNEMDisplayStatusMessageUDPSPOI()
 		{
-			DateTime DT_Now=DateTime.Now;
-			WIPNEMDisplayStatusMessage(DT_Now.ToString());
+			WIPNEMDisplayStatusMessage(DateTime.Now.ToString());
 			WIPNEMDisplayStatusMessage(" ");
 			WIPNEMDisplayStatusMessage(gsSourceIPA + " (" + gsSourceHostName + ") encountered a UDP service port of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").");
 			WIPNEMDisplayStatusMessage(" ");
@@ -173,8 +171,7 @@ namespace WIPNEM
 			{
 				WIPNEMRetrieveUsernameListUsingSIPA();
 			}
-			DateTime DT_Now=DateTime.Now;
-			WIPNEMDisplayStatusMessage(DT_Now.ToString());
+			WIPNEMDisplayStatusMessage(DateTime.Now.ToString());
 			WIPNEMDisplayStatusMessage(" ");
 			WIPNEMDisplayStatusMessage(gsSourceIPA + " (" + gsSourceHostName + ") encountered an URL of interest (" + gsMessageEventInfo + ") on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").");
 			WIPNEMDisplayStatusMessage(" ");
