@@ -808,7 +808,7 @@ namespace WIPNEM
             IntPtr funcBuffer;
             IntPtr bufferStart;
 
-            string iksUserName;
+            string sSourceUsernameList;
 
             //If we have selected username resolution.
             if(gsResolveUsernames == "Y")
@@ -856,20 +856,20 @@ namespace WIPNEM
                      // gsUsernameList.
                      if(guDestinationNetwork == gciI_DestinationNetwork)
                        {
-                          iksUserName = gsUsernameList;  //save sIPA(s) username(s).
+                          sSourceUsernameList = gsUsernameList;  //save sIPA(s) username(s).
                           WIPNEMRetrieveUsernameListUsingDIPA();
                           // With both lists present they are joined with the source names first.
                           // With only the destination names present, gsUsernameList already holds
                           // them.
-                          if((iksUserName.Length > 0) && (gsUsernameList.Length > 0))  //if both are found
+                          if((sSourceUsernameList.Length > 0) && (gsUsernameList.Length > 0))  //if both are found
                             {  
-                               gsUsernameList = iksUserName + ", " + gsUsernameList;
+                               gsUsernameList = sSourceUsernameList + ", " + gsUsernameList;
                             } //endif
                           else
                             {  
-                               if(iksUserName.Length > 0)
+                               if(sSourceUsernameList.Length > 0)
                                  {
-                                    gsUsernameList = iksUserName;
+                                    gsUsernameList = sSourceUsernameList;
                                  } //endif
                             } //endif
                        } //endif

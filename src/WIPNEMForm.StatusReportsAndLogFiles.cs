@@ -15,7 +15,7 @@ namespace WIPNEM
 		/// </summary>
 		public void WIPNEMDisplayStatusMessageSOU_I()
 		{
-			bool bExcessiveUseFound=false;
+			bool bScanningFound=false;
 			uint uIR_ConversationEntry=0;
 			uint uConversationIPClassBAsUInt32=0;
 			string sHostNameListEntry="";
@@ -40,7 +40,7 @@ namespace WIPNEM
 			for(int li_Index=0;li_Index<=65535;li_Index++)
 				gauIP_ClassBCountList[li_Index]=0;
 
-			bExcessiveUseFound=false;
+			bScanningFound=false;
 			// This scan starts at column 0, unlike the listing loop below, so the totals column's
 			// address is counted too.
 			for(int li_Index=0;li_Index<(int)guI_CT;li_Index++)
@@ -59,14 +59,14 @@ namespace WIPNEM
 				// 3, so the first conversation alone triggers it.
 				if(gauIP_ClassBCountList[(int)uConversationIPClassBAsUInt32]>=(guI_CT/3))
 				{
-					bExcessiveUseFound=true;
+					bScanningFound=true;
 					break;
 				}
 			}
 
 			WIPNEMDisplayStatusMessage(DateTime.Now.ToString());
 			WIPNEMDisplayStatusMessage(" ");
-			if(bExcessiveUseFound==true)
+			if(bScanningFound==true)
 				WIPNEMDisplayStatusMessage(gsSourceIPA + " (" + gsSourceHostName + ") appears to be scanning " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").");
 			else
 				WIPNEMDisplayStatusMessage(gsSourceIPA + " (" + gsSourceHostName + ") appears to be engaging in excessive usage on " + gsMessageBodyNetwork + " network (" + gsMessageBodyNetworkName + ").");
