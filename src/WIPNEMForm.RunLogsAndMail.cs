@@ -167,7 +167,7 @@ namespace WIPNEM
       uint   uPS              = 0;
 
       string sDA  = "";
-      string s    = "";
+      string sHostName = "";
       string sIP_PacketType = "";
 
       TimeSpan tsDuration = System.DateTime.Now - gadtE_ConversationList[giIndexSIPA, 0];
@@ -211,7 +211,7 @@ namespace WIPNEM
         uDA = gauE_ConversationList[giIndexSIPA, uIA];
         sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
 
-        s  = gasE_HostNameList[giIndexSIPA, uIA];
+        sHostName = gasE_HostNameList[giIndexSIPA, uIA];
 
         if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
           sIP_PacketType = "ICMP";
@@ -224,7 +224,7 @@ namespace WIPNEM
 
         for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
         {
-          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          if (sHostName.IndexOf(gasURLTI_List[uURLTI]) >= 0)
           {
             bConversationMatch = true;
             break;
@@ -242,7 +242,7 @@ namespace WIPNEM
         if ((bConversationMatch == false) && ((uRDTR >= guE_BRaT) || (uSDTR >= guE_BRaT) || (uPR >= guE_PRaT) || (uPS >= guE_PRaT)))
         {
           gswBoP_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
-                                   "DIPA " + sDA + " (" + s + ") ");
+                                   "DIPA " + sDA + " (" + sHostName + ") ");
           gswBoP_LogFile.WriteLine("       " + sIP_PacketType +
                                    " SP " + (gauE_ServicePortsList[giIndexSIPA, uIA] >> 16) +
                                    " DP " + (gauE_ServicePortsList[giIndexSIPA, uIA] & 0x0000FFFF) +
@@ -277,7 +277,7 @@ namespace WIPNEM
       uint   uPS              = 0;
 
       string sDA  = "";
-      string s    = "";
+      string sHostName = "";
       string sIP_PacketType = "";
 
       TimeSpan tsDuration = System.DateTime.Now - gadtI_ConversationList[giIndexSIPA, 0];
@@ -321,7 +321,7 @@ namespace WIPNEM
         uDA = gauI_ConversationList[giIndexSIPA, uIA];
         sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
 
-        s  = gasI_HostNameList[giIndexSIPA, uIA];
+        sHostName = gasI_HostNameList[giIndexSIPA, uIA];
 
         if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
           sIP_PacketType = "ICMP";
@@ -334,7 +334,7 @@ namespace WIPNEM
 
         for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
         {
-          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          if (sHostName.IndexOf(gasURLTI_List[uURLTI]) >= 0)
           {
             bConversationMatch = true;
             break;
@@ -352,7 +352,7 @@ namespace WIPNEM
         if ((bConversationMatch == false) && ((uRDTR >= guI_BRaT) || (uSDTR >= guI_BRaT) || (uPR >= guI_PRaT) || (uPS >= guI_PRaT)))
         {
           gswBoP_LogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
-                                   "DIPA " + sDA + " (" + s + ") ");
+                                   "DIPA " + sDA + " (" + sHostName + ") ");
           gswBoP_LogFile.WriteLine("       " + sIP_PacketType +
                                    " SP " + (gauI_ServicePortsList[giIndexSIPA, uIA] >> 16) +
                                    " DP " + (gauI_ServicePortsList[giIndexSIPA, uIA] & 0x0000FFFF) +
@@ -577,10 +577,11 @@ namespace WIPNEM
 
       uint   uIP_ClassB       = 0; 
       uint   uIA              = 0;
+      uint   uDA              = 0;
       uint   uURLTI           = 0;
 
       string sDA  = "";
-      string s    = "";
+      string sHostName = "";
       string sIP_PacketType = "";
 
       // Resolve this network username list if it hasn't been done already.
@@ -647,10 +648,10 @@ namespace WIPNEM
       // reported separately after the loop. The scan check above does include slot 0.
       for (uIA = 1; uIA < guE_CT; uIA++)
       {
-        uIP_ClassB = gauE_ConversationList[giIndexSIPA, uIA];
-        sDA = String.Format("{0}.{1}.{2}.{3}", uIP_ClassB >> 24, (uIP_ClassB >> 16) & 0x000000FF, (uIP_ClassB >> 8) & 0x000000FF, uIP_ClassB & 0x000000FF);
+        uDA = gauE_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
 
-        s  = gasE_HostNameList[giIndexSIPA, uIA];
+        sHostName = gasE_HostNameList[giIndexSIPA, uIA];
 
         // Any type code that is neither the ICMP code nor the TCP code is labelled UDP.
         if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
@@ -672,7 +673,7 @@ namespace WIPNEM
           {
             // A pattern found anywhere in the host name, position 0 included, suppresses the
             // entry. If a list entry is null, IndexOf throws.
-            if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+            if (sHostName.IndexOf(gasURLTI_List[uURLTI]) >= 0)
             {
               bConversationMatch = true;
               break;
@@ -683,7 +684,7 @@ namespace WIPNEM
         if (bConversationMatch == false)
         {
           gswLogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
-                               "DIPA " + sDA + " (" + s + ") ");
+                               "DIPA " + sDA + " (" + sHostName + ") ");
           // The upper 16 bits of the service-port word hold the source port and the lower 16 bits
           // hold the destination port. A value of 0x00500BB8 gives SP 80 and DP 3000.
           gswLogFile.WriteLine("       " + sIP_PacketType + 
@@ -720,10 +721,11 @@ namespace WIPNEM
 
       uint   uIP_ClassB       = 0; 
       uint   uIA              = 0;
+      uint   uDA              = 0;
       uint   uURLTI           = 0;
 
       string sDA  = "";
-      string s    = "";
+      string sHostName = "";
       string sIP_PacketType = "";
 
       // Resolve this network username list if it hasn't been done already.
@@ -784,10 +786,10 @@ namespace WIPNEM
       // Slot 0 is left out because it carries the aggregate byte totals reported below.
       for (uIA = 1; uIA < guI_CT; uIA++)
       {
-        uIP_ClassB = gauI_ConversationList[giIndexSIPA, uIA];
-        sDA = String.Format("{0}.{1}.{2}.{3}", uIP_ClassB >> 24, (uIP_ClassB >> 16) & 0x000000FF, (uIP_ClassB >> 8) & 0x000000FF, uIP_ClassB & 0x000000FF);
+        uDA = gauI_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
 
-        s  = gasI_HostNameList[giIndexSIPA, uIA];
+        sHostName = gasI_HostNameList[giIndexSIPA, uIA];
 
         if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
           sIP_PacketType = "ICMP"; 
@@ -808,7 +810,7 @@ namespace WIPNEM
           {
             // As in the SOU_E routine, a pattern found anywhere in the host name suppresses the
             // entry.
-            if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+            if (sHostName.IndexOf(gasURLTI_List[uURLTI]) >= 0)
             {
               bConversationMatch = true;
               break;
@@ -819,7 +821,7 @@ namespace WIPNEM
         if (bConversationMatch == false)
         {
           gswLogFile.WriteLine("   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
-                               "DIPA " + sDA + " (" + s + ") ");
+                               "DIPA " + sDA + " (" + sHostName + ") ");
           gswLogFile.WriteLine("       " + sIP_PacketType + 
                                " SP " +  (gauI_ServicePortsList[giIndexSIPA, uIA] >> 16) + 
                                " DP " +  (gauI_ServicePortsList[giIndexSIPA, uIA] & 0x00ffff) + 
@@ -1332,7 +1334,7 @@ namespace WIPNEM
       bool   bConversationMatch = false;
 
       string sDA = "";
-      string s   = "";
+      string sHostName = "";
       string sIP_PacketType = "";
 
       TimeSpan tsDuration = System.DateTime.Now - gadtE_ConversationList[giIndexSIPA, 0];
@@ -1364,7 +1366,7 @@ namespace WIPNEM
         uDA = gauE_ConversationList[giIndexSIPA, uIA];
         sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
 
-        s  = gasE_HostNameList[giIndexSIPA, uIA];
+        sHostName = gasE_HostNameList[giIndexSIPA, uIA];
 
         if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
           sIP_PacketType = "ICMP";
@@ -1377,7 +1379,7 @@ namespace WIPNEM
 
         for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
         {
-          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          if (sHostName.IndexOf(gasURLTI_List[uURLTI]) >= 0)
           {
             bConversationMatch = true;
             break;
@@ -1393,7 +1395,7 @@ namespace WIPNEM
         if ((bConversationMatch == false) && ((uRDTR >= guE_BRaT) || (uSDTR >= guE_BRaT) || (uPR >= guE_PRaT) || (uPS >= guE_PRaT)))
         {
           goMailMessage.Body += "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
-                                "DIPA " + sDA + " (" + s + ") \r\n" +
+                                "DIPA " + sDA + " (" + sHostName + ") \r\n" +
                                 "       " + sIP_PacketType +
                                 " SP " + (gauE_ServicePortsList[giIndexSIPA, uIA] >> 16) +
                                 " DP " + (gauE_ServicePortsList[giIndexSIPA, uIA] & 0x0000FFFF) +
@@ -1422,7 +1424,7 @@ namespace WIPNEM
       bool   bConversationMatch = false;
 
       string sDA = "";
-      string s   = "";
+      string sHostName = "";
       string sIP_PacketType = "";
 
       TimeSpan tsDuration = System.DateTime.Now - gadtI_ConversationList[giIndexSIPA, 0];
@@ -1454,7 +1456,7 @@ namespace WIPNEM
         uDA = gauI_ConversationList[giIndexSIPA, uIA];
         sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
 
-        s  = gasI_HostNameList[giIndexSIPA, uIA];
+        sHostName = gasI_HostNameList[giIndexSIPA, uIA];
 
         if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
           sIP_PacketType = "ICMP";
@@ -1467,7 +1469,7 @@ namespace WIPNEM
 
         for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
         {
-          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          if (sHostName.IndexOf(gasURLTI_List[uURLTI]) >= 0)
           {
             bConversationMatch = true;
             break;
@@ -1483,7 +1485,7 @@ namespace WIPNEM
         if ((bConversationMatch == false) && ((uRDTR >= guI_BRaT) || (uSDTR >= guI_BRaT) || (uPR >= guI_PRaT) || (uPS >= guI_PRaT)))
         {
           goMailMessage.Body += "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
-                                "DIPA " + sDA + " (" + s + ") \r\n" +
+                                "DIPA " + sDA + " (" + sHostName + ") \r\n" +
                                 "       " + sIP_PacketType +
                                 " SP " + (gauI_ServicePortsList[giIndexSIPA, uIA] >> 16) +
                                 " DP " + (gauI_ServicePortsList[giIndexSIPA, uIA] & 0x0000FFFF) +
@@ -1627,10 +1629,11 @@ namespace WIPNEM
 
       uint   uIP_ClassB       = 0;
       uint   uIA              = 0;
+      uint   uDA              = 0;
       uint   uURLTI           = 0;
 
       string sDA  = "";
-      string s    = "";
+      string sHostName = "";
       string sIP_PacketType = "";
       string sHeadline = "";
 
@@ -1666,10 +1669,10 @@ namespace WIPNEM
 
       for (uIA = 1; uIA < guE_CT; uIA++)
       {
-        uIP_ClassB = gauE_ConversationList[giIndexSIPA, uIA];
-        sDA = String.Format("{0}.{1}.{2}.{3}", uIP_ClassB >> 24, (uIP_ClassB >> 16) & 0x000000FF, (uIP_ClassB >> 8) & 0x000000FF, uIP_ClassB & 0x000000FF);
+        uDA = gauE_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
 
-        s  = gasE_HostNameList[giIndexSIPA, uIA];
+        sHostName = gasE_HostNameList[giIndexSIPA, uIA];
 
         if (gauE_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
           sIP_PacketType = "ICMP";
@@ -1682,7 +1685,7 @@ namespace WIPNEM
 
         for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
         {
-          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          if (sHostName.IndexOf(gasURLTI_List[uURLTI]) >= 0)
           {
             bConversationMatch = true;
             break;
@@ -1692,7 +1695,7 @@ namespace WIPNEM
         if (bConversationMatch == false)
         {
           goMailMessage.Body += "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
-                                "DIPA " + sDA + " (" + s + ") \r\n" +
+                                "DIPA " + sDA + " (" + sHostName + ") \r\n" +
                                 "       " + sIP_PacketType +
                                 " SP " + (gauE_ServicePortsList[giIndexSIPA, uIA] >> 16) +
                                 " DP " + (gauE_ServicePortsList[giIndexSIPA, uIA] & 0x00ffff) +
@@ -1718,10 +1721,11 @@ namespace WIPNEM
 
       uint   uIP_ClassB       = 0;
       uint   uIA              = 0;
+      uint   uDA              = 0;
       uint   uURLTI           = 0;
 
       string sDA  = "";
-      string s    = "";
+      string sHostName = "";
       string sIP_PacketType = "";
       string sHeadline = "";
 
@@ -1757,10 +1761,10 @@ namespace WIPNEM
 
       for (uIA = 1; uIA < guI_CT; uIA++)
       {
-        uIP_ClassB = gauI_ConversationList[giIndexSIPA, uIA];
-        sDA = String.Format("{0}.{1}.{2}.{3}", uIP_ClassB >> 24, (uIP_ClassB >> 16) & 0x000000FF, (uIP_ClassB >> 8) & 0x000000FF, uIP_ClassB & 0x000000FF);
+        uDA = gauI_ConversationList[giIndexSIPA, uIA];
+        sDA = String.Format("{0}.{1}.{2}.{3}", uDA >> 24, (uDA >> 16) & 0x000000FF, (uDA >> 8) & 0x000000FF, uDA & 0x000000FF);
 
-        s  = gasI_HostNameList[giIndexSIPA, uIA];
+        sHostName = gasI_HostNameList[giIndexSIPA, uIA];
 
         if (gauI_PacketTypeList[giIndexSIPA, uIA] == gciICMP_PacketType)
           sIP_PacketType = "ICMP";
@@ -1773,7 +1777,7 @@ namespace WIPNEM
 
         for (uURLTI = 0; uURLTI < giURLTI_ListCount; uURLTI++)
         {
-          if (s.IndexOf(gasURLTI_List[uURLTI]) >= 0)
+          if (sHostName.IndexOf(gasURLTI_List[uURLTI]) >= 0)
           {
             bConversationMatch = true;
             break;
@@ -1783,7 +1787,7 @@ namespace WIPNEM
         if (bConversationMatch == false)
         {
           goMailMessage.Body += "   SIPA " + gsSourceIPA + " (" + gsSourceHostName + ") " +
-                                "DIPA " + sDA + " (" + s + ") \r\n" +
+                                "DIPA " + sDA + " (" + sHostName + ") \r\n" +
                                 "       " + sIP_PacketType +
                                 " SP " + (gauI_ServicePortsList[giIndexSIPA, uIA] >> 16) +
                                 " DP " + (gauI_ServicePortsList[giIndexSIPA, uIA] & 0x00ffff) +
