@@ -1,11 +1,3 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
-using System.ComponentModel;
-using System.Threading;
-using System.Management;
-using System.IO;
-
 namespace WIPNEM
 {
 	public partial class WIPNEMForm : System.Windows.Forms.Form

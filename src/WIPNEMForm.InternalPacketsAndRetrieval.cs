@@ -1,14 +1,8 @@
 using System;
-using System.IO.Ports;
-using System.Diagnostics;
 using System.Net;
-using System.Net.Mail;
-using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
-using System.Windows.Forms;
 using System.Text;
 using Microsoft.Win32;
-using System.Management;
 
 namespace WIPNEM
 {

@@ -1,12 +1,8 @@
 using System;
-using System.ComponentModel;
-using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using System.Net;
-using System.Net.Sockets;
-using System.Net.NetworkInformation;
 using System.Net.Mail;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;

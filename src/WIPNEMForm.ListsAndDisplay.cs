@@ -1,9 +1,5 @@
-using System;
 using System.IO;
-using System.Management;
 using System.Net;
-using System.Net.Sockets;
-using System.Net.NetworkInformation;
 using System.Windows.Forms;
 
 namespace WIPNEM

@@ -1,15 +1,5 @@
-using Microsoft.Win32;
-
 using System;
-using System.Management;
 using System.Net;
-using System.Net.Mail;
-using System.Net.NetworkInformation;
-using System.Net.Sockets;
-using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
-using System.Collections.Generic;
-using System.Windows.Forms;
 
 namespace WIPNEM
 {

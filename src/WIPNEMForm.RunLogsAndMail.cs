@@ -1,5 +1,4 @@
 using System;
-using System.Management;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Sockets;

@@ -1,7 +1,4 @@
 using System;
-using System.Management;
-using System.Text.RegularExpressions;
-using System.Windows.Forms;
 
 namespace WIPNEM
 {

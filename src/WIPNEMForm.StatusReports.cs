@@ -1,8 +1,4 @@
-using Microsoft.Win32;
 using System;
-using System.IO.Ports;
-using System.Management;
-using System.Net.NetworkInformation;
 using System.Windows.Forms;
 
 namespace WIPNEM

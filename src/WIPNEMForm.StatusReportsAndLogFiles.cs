@@ -1,6 +1,4 @@
 using System;
-using System.Windows.Forms;
-using System.Management;
 using System.IO;
 
 namespace WIPNEM
