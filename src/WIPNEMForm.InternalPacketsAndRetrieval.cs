@@ -126,8 +126,8 @@ namespace WIPNEM
                   } //endif
                 else                                   //use port from type 3 Version IHL up
                   {                                    //for ICMP destination unreachable packets
-                     guDestinationPort = (uint)gabPacketBuffer[20];   //note: unlike the AIX rmonv2
-                     guSourcePort = (uint)gabPacketBuffer[20];        //our ports match for either ICMP
+                     guDestinationPort = gabPacketBuffer[20];         //note: unlike the AIX rmonv2
+                     guSourcePort = gabPacketBuffer[20];              //our ports match for either ICMP
                   } //endif                                            // sIPA/dIPA combination (bi-
               } //endif                                                //directional pair)
 

@@ -41,7 +41,7 @@ namespace WIPNEM
 			bScanningFound=false;
 			// This scan starts at column 0, unlike the listing loop below, so the totals column's
 			// address is counted too.
-			for(int li_Index=0;li_Index<(int)guI_CT;li_Index++)
+			for(int li_Index=0;li_Index<guI_CT;li_Index++)
 			{
 				uIR_ConversationEntry=gauI_ConversationList[giIndexSIPA,li_Index];
 
@@ -51,11 +51,11 @@ namespace WIPNEM
 				uConversationIPClassBAsUInt32=uConversationIPClassBAsUInt32<<8;
 				uConversationIPClassBAsUInt32=uConversationIPClassBAsUInt32+((gauI_ConversationList[giIndexSIPA,li_Index]>>16)&(255));
 				
-				gauIP_ClassBCountList[(int)uConversationIPClassBAsUInt32]++;
+				gauIP_ClassBCountList[uConversationIPClassBAsUInt32]++;
 				// A scan is reported once any single /16 takes at least a third of the
 				// conversation count. Integer division makes the threshold 0 when guI_CT is below
 				// 3, so the first conversation alone triggers it.
-				if(gauIP_ClassBCountList[(int)uConversationIPClassBAsUInt32]>=(guI_CT/3))
+				if(gauIP_ClassBCountList[uConversationIPClassBAsUInt32]>=(guI_CT/3))
 				{
 					bScanningFound=true;
 					break;
@@ -76,7 +76,7 @@ namespace WIPNEM
 			WIPNEMDisplayStatusMessage("Recent conversation list follows:");
 			WIPNEMDisplayStatusMessage(" ");
 			// Starts at 1 so the totals column is not listed as a conversation.
-			for(int li_Index=1;li_Index<(int)guI_CT;li_Index++)
+			for(int li_Index=1;li_Index<guI_CT;li_Index++)
 			{
 				uIR_ConversationEntry=gauI_ConversationList[giIndexSIPA,li_Index];
 
