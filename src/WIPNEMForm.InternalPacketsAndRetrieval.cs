@@ -9,7 +9,7 @@ namespace WIPNEM
   public partial class WIPNEMForm : System.Windows.Forms.Form
    {
       public void WIPNEMProcessPacket_I()
-      //Caller:  WIPNEMCollectPackets_I (timer tick ~1hz)
+      //Caller:  WIPNEMRun (each packet between internal networks)
       //Process packet.
 
          {
@@ -326,9 +326,9 @@ namespace WIPNEM
       /// keep their size; only their contents and counts are reset.
       /// </summary>
       public void WIPNEMResetAll_E()
-      //Caller:  WIPNEMClickCollectPackets_I
+      //Caller:  WIPNEMRun
       //         WIPNEMProcessPacket_I
-      //         WIPNEMStopPackets
+      //         WIPNEMProcessPacket_E
       //Reset External Network conversation List window.
 
          {
@@ -371,8 +371,8 @@ namespace WIPNEM
          }//end WIPNEMResetAll_E
       public void WIPNEMResetAll_I()
       //Caller:  WIPNEMProcessPacket_I
-      //         WIPNEMClickCollectPackets_I
-      //         WIPNEMStopPackets
+      //         WIPNEMRun
+      //         WIPNEMProcessPacket_E
       //Reset Internal Network conversation List window.
 
          {
@@ -876,5 +876,5 @@ namespace WIPNEM
                 else  { gsUsernameList = ""; }  //endif
             gbUsernameListResolved = true;  //the list now holds this packet's usernames
          } //end  WIPNEMRetrieveUsernameListUsingSIPA
-  } //end WIPNEMForm.cs
+  } //end WIPNEMForm
 } //end namespace

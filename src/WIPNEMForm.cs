@@ -441,5 +441,5 @@ namespace WIPNEM {
 			base.Dispose( disposing );
 		} // End Dispose()
 
-	} // End of Class WIPNEM
+	} // End of Class WIPNEMForm
 } // End of namespace WIPNEM
